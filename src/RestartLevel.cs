@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so adding it changes nothing.
+/// </summary>
+public class RestartLevel : MonoBehaviour
+{
+}

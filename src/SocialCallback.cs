@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class SocialCallback : MonoBehaviour
+{
+    public GameObject ConnectGoogleServices;
+    public GameObject Achievements;
+
+    void Awake()
+    {
+        // OnEnable also serves as the login listener, so the panels refresh when sign-in
+        // completes.
+        GameCore.Instance.SocialManager.OnLogin.AddListener(OnEnable);
+    }
+
+    public void UpdateSocial()
+    {
+        Achievements.SetActive(GameCore.Instance.SocialManager.Authenticated);
+        ConnectGoogleServices.SetActive(!Achievements.activeInHierarchy);
+    }
+
+	private void OnEnable()
+	{
+		UpdateSocial();
+	}
+
+	public void ForceLogin()
+	{
+		GameCore.Instance.SocialManager.TryLogin(true);
+	}
+
+	public void ShowAchievements()
+	{
+		GameCore.Instance.SocialManager.TryShowAchievements();
+	}
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+
+public class WindowBase : MonoBehaviour
+{
+	public UnityEvent OnClose = new UnityEvent();
+	private WindowBase _parent;
+
+	public bool Active
+	{
+		get { return gameObject.activeInHierarchy; }
+	}
+
+	public enum ShowOptions
+	{
+		Stacked,
+		CloseOthers,
+		HideOthers,
+	}
+
+	public static WindowBase Current;
+
+	public void ShowHideOthers()
+	{
+		Show(ShowOptions.HideOthers);
+	}
+
+	/// <summary>
+	/// Current is set before the switch, so Stacked sees the window that was shown before this one.
+	/// </summary>
+	public void Show(ShowOptions showOpts = ShowOptions.Stacked, Action onShow = null)
+	{
+		gameObject.SetActive(true);
+
+		var previous = Current;
+		Current = this;
+
+		switch (showOpts)
+		{
+			case ShowOptions.Stacked:
+				_parent = previous;
+				// A stacked window closes along with its parent, through the parent's OnClose.
+				if (_parent && _parent != this)
+				{
+					_parent.OnClose.AddListener(Close);
+				}
+				Current = this;
+				break;
+			case ShowOptions.CloseOthers:
+				// Closes only the first entry in _allOpened, not every open window.
+				var a = _allOpened.FirstOrDefault();
+				if (a)
+				{
+					a.Close();
+				}
+				break;
+			case ShowOptions.HideOthers:
+				// The hidden windows stay in _allOpened, and they are shown again when this window
+				// closes.
+				_hiddenByMe = new List<WindowBase>();
+				foreach (var o in _allOpened)
+				{
+					o.gameObject.SetActive(false);
+					_hiddenByMe.Add(o);
+				}
+				OnClose.AddListener(() =>
+				{
+					foreach (var o in _hiddenByMe)
+					{
+						o.gameObject.SetActive(true);
+					}
+				});
+				break;
+			default:
+				throw new ArgumentOutOfRangeException("showOpts", showOpts, null);
+		}
+		_allOpened.Add(this);
+		if (onShow != null)
+		{
+			onShow();
+		}
+	}
+
+	public void Close()
+	{
+		// Removes this window before OnClose runs, so cascaded closes do not find it still listed.
+		_allOpened.Remove(this);
+		OnClose.Invoke();
+		gameObject.SetActive(false);
+	}
+
+	private static List<WindowBase> _allOpened = new List<WindowBase>();
+	private List<WindowBase> _hiddenByMe;
+}
