@@ -43,8 +43,8 @@ public class DraggingView : MonoBehaviour
 	
 	protected void OnEnable()
 	{
-		// _tiles is keyed by exact Vector3, so the view must sit exactly on a tile position before
-		// this lookup.
+		// _tiles matches a point to the tile of its cell (x and z rounded), so the origin finds the
+		// start tile.
 		transform.localPosition = Vector3.zero;
 
 		OnEnableDisable.Invoke(true);

@@ -6,7 +6,7 @@ public static class Extensions
 	/// <summary>
 	/// Uses real time, so the delay ignores Time.timeScale.
 	/// </summary>
-	public static IEnumerator DelayedAction(float delay, System.Action a)
+	public static IEnumerator DelayedAction(this float delay, System.Action a)
 	{
 		yield return new WaitForSecondsRealtime(delay);
 		a();

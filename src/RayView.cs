@@ -10,7 +10,7 @@ public class RayView : MonoBehaviour
     public RayView Init(RaySegment raySegment)
     {
         Segment = raySegment;
-        var settings = RayManager.Recipes.Settings(Segment.Color);
+        var settings = ResourceManager.RayRecipes.Settings(Segment.Color);
 
         var refs = GetComponentInChildren<LaserRenderersRefs>();
         refs.FakeLight.sharedMaterial = settings.FakeMaterial;

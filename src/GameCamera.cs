@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+public class GameCamera : MonoBehaviour
+{
+    public Camera Camera
+    {
+        get { return GetComponent<Camera>(); }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RayStarter : MonoBehaviour
+{
+    public bool On;
+}

@@ -1,0 +1,19 @@
+// Stand-in for the Play Games plugin (not rebuilt): types the plugin's interfaces name; compile-only.
+namespace GooglePlayGames.BasicApi
+{
+    public enum CommonStatusCodes { Success = 0 }
+    public enum ResponseStatus { Success = 1 }
+    public class PlayerStats { }
+}
+
+namespace GooglePlayGames.BasicApi.Events { public interface IEvent { } }
+
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+    public class Invitation { }
+    public class TurnBasedMatch { }
+}
+
+namespace GooglePlayGames.BasicApi.Nearby { public struct EndpointDetails { } }
+
+namespace GooglePlayGames.Native.PInvoke { internal class PlatformConfiguration { } }
