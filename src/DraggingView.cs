@@ -119,7 +119,7 @@ public class DraggingView : MonoBehaviour
             transform.position = Grid.DefaultPos;
             return;
         }
-        var v = CrossFx.position;
+        var v = _lastInput;
         // Snaps the cross to whole units. RoundToInt rounds halves to even, so 2.5 gives 2 and 3.5
         // gives 4.
         v[0] = Mathf.RoundToInt(v[0]);
@@ -191,7 +191,7 @@ public class DraggingView : MonoBehaviour
 		var gridPos = _tiles[cur].Pos;
 
 		// A squared distance of 0.1 stops it within about 0.32 units. It then snaps exactly.
-		while ((cur - gridPos).ForcePlaneXZ().sqrMagnitude > 0.1f)
+		while ((transform.position - gridPos).ForcePlaneXZ().sqrMagnitude > 0.1f)
 		{
 			var smoothDamp = Vector3.SmoothDamp(transform.position, gridPos.OverrideAtIndex(1, cur.y), ref _velocity, 0.05f, 4f);
 			UpdatePos(smoothDamp);

@@ -20,10 +20,10 @@ namespace RayTrace.GUI
 
 		public static LevelScene SceneById(string id)
 		{
-			// Throws if no level in any group has this exact PathId; matching is ordinal and
+			// Null if no level in any group has this exact PathId; matching is ordinal and
 			// case-sensitive.
 			return (from g in Instance.LevelGroups from l in g.Levels 
-				where string.CompareOrdinal(l.PathId, id) == 0 select l).First();
+				where string.CompareOrdinal(l.PathId, id) == 0 select l).FirstOrDefault();
 		}
 
 		/// <summary>
