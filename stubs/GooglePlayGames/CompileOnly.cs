@@ -1,8 +1,8 @@
 // Stand-in for the Play Games plugin (not rebuilt): types the plugin's interfaces name; compile-only.
 namespace GooglePlayGames.BasicApi
 {
-    public enum CommonStatusCodes { Success = 0 }
-    public enum ResponseStatus { Success = 1 }
+    public enum CommonStatusCodes { }
+    public enum ResponseStatus { }
     public class PlayerStats { }
 }
 

@@ -43,7 +43,7 @@ namespace UnityEngine
         }
 
         // What a controller's transition does: next state entered now, current one left when the fade ends.
-        public void CrossFade(string stateName, float transitionDuration)
+        public void CrossFade(string stateName, float transitionDuration) // stand-in-only
         {
             if (!_on) return;
             if (_next != null) EndTransition();

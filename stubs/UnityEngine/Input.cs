@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not rebuilt): keyboard input, pressed by the host (Host.PressKey).
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {

@@ -41,8 +41,6 @@ namespace UnityEngine
             }
         }
 
-        public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; } }
-
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
             var m = new Matrix4x4();

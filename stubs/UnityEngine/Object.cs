@@ -44,7 +44,6 @@ namespace UnityEngine
             if (go != null && go.transform._parent == null) go._scene = Host.DontDestroyScene;
         }
 
-        public static Object Instantiate(Object original) => Serializer.Instantiate(original);
         public static T Instantiate<T>(T original) where T : Object => (T)Serializer.Instantiate(original);
     }
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => _prefs[key] = value;
         public static string GetString(string key, string defaultValue = "") => _prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => _prefs[key] = value;
-        public static bool HasKey(string key) => _prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => _prefs.Remove(key);
         public static void DeleteAll() => _prefs.Clear();
         public static void Save() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(_prefs));
 

@@ -63,28 +63,6 @@ namespace UnityEngine
         }
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float m12 = 2 * (y * z - w * x), m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y);
-                float m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
-                float m20 = 2 * (x * z - w * y), m00 = 1 - 2 * (y * y + z * z);
-                var ax = (float)Math.Asin(Mathf.Clamp(-m12, -1f, 1f));
-                float ay, az;
-                if (Math.Abs(m12) < 0.999999f) { ay = (float)Math.Atan2(m02, m22); az = (float)Math.Atan2(m10, m11); }
-                else { ay = (float)Math.Atan2(-m20, m00); az = 0; }
-                return new Vector3(Wrap(ax), Wrap(ay), Wrap(az));
-            }
-            set { this = Euler(value); }
-        }
-
-        static float Wrap(float rad)
-        {
-            var d = rad * Mathf.Rad2Deg % 360f;
-            return d < 0 ? d + 360f : d + 0f;
-        }
-
         public static Quaternion operator *(Quaternion l, Quaternion r)
         {
             return new Quaternion(l.w * r.x + l.x * r.w + l.y * r.z - l.z * r.y, l.w * r.y + l.y * r.w + l.z * r.x - l.x * r.z,

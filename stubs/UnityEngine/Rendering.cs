@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal, Bold }
 
     public class Font : Object { }
 
@@ -16,11 +16,8 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        public RenderTexture(int width, int height, int depth) { }
 
-        public int width { get; }
-        public int height { get; }
-        public int depth { get; }
         public bool useMipMap { get; set; }
     }
 
@@ -51,12 +48,6 @@ namespace UnityEngine
 
         internal Material() { }
         public Material(Shader shader) { }
-        public Material(Material source)
-        {
-            name = source.name;
-            foreach (var kv in source._colors) _colors[kv.Key] = kv.Value;
-            foreach (var kv in source._textures) _textures[kv.Key] = kv.Value;
-        }
 
         public void SetColor(string name, Color value) { _colors[name] = value; }
         public Color GetColor(string name) { Color v; return _colors.TryGetValue(name, out v) ? v : default(Color); }

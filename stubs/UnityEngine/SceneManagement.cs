@@ -8,7 +8,6 @@ namespace UnityEngine.SceneManagement
     internal class SceneData
     {
         public int BuildIndex;
-        public string Name;
         public bool Loaded;
     }
 
@@ -18,7 +17,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) { _data = data; }
 
         public int buildIndex => _data?.BuildIndex ?? -1;
-        public string name => _data?.Name;
         public bool isLoaded => _data != null && _data.Loaded;
 
         public GameObject[] GetRootGameObjects()
@@ -29,8 +27,6 @@ namespace UnityEngine.SceneManagement
             return roots.ToArray();
         }
 
-        public static bool operator ==(Scene a, Scene b) => a._data == b._data;
-        public static bool operator !=(Scene a, Scene b) => a._data != b._data;
         public override bool Equals(object other) => other is Scene s && s._data == _data;
         public override int GetHashCode() => _data?.GetHashCode() ?? 0;
     }

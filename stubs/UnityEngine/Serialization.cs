@@ -191,9 +191,6 @@ namespace UnityEngine
             return result;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) =>
-            JsonConvert.PopulateObject(json, objectToOverwrite, Settings);
-
         internal static void Populate(JToken json, object target) =>
             JsonSerializer.Create(Settings).Populate(json.CreateReader(), target);
     }

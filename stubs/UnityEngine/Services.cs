@@ -52,7 +52,7 @@ namespace UnityEngine.Analytics
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Finished = 2 }
 
     public class ShowOptions
     {

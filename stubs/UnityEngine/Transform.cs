@@ -18,7 +18,6 @@ namespace UnityEngine
         public Transform parent
         {
             get => _parent;
-            set => SetParent(value, true);
         }
 
         public Transform root => _parent == null ? this : _parent.root;
@@ -47,7 +46,6 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get => rotation.eulerAngles;
             set => rotation = Quaternion.Euler(value);
         }
 

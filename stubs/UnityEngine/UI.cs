@@ -51,7 +51,6 @@ namespace UnityEngine.UI
 
         public ToggleGroup group
         {
-            get { return _group; }
             set { SetGroup(value, true); }
         }
 
@@ -91,7 +90,6 @@ namespace UnityEngine.UI
         }
 
         public bool AnyTogglesOn() { return Living().Any(t => t.isOn); }
-        public IEnumerable<Toggle> ActiveToggles() { return Living().Where(t => t.isOn); }
     }
 
     public class Image : MonoBehaviour

@@ -8,13 +8,11 @@ namespace GooglePlayGames.Native
     public class NativeClient : IPlayGamesClient
     {
         public static int AchievementsUIShown; // stand-in-only
-        readonly IClientImpl mClientImpl;
         readonly ISavedGameClient mSavedGameClient;
         bool mAuthenticated;
 
         internal NativeClient(PlayGamesClientConfiguration config, IClientImpl clientImpl)
         {
-            mClientImpl = clientImpl;
             mSavedGameClient = new NativeSavedGameClient(IsAuthenticated);
         }
 

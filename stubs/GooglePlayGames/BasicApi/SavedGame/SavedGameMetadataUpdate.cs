@@ -9,7 +9,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         SavedGameMetadataUpdate(Builder builder) { mNewPlayedTime = builder.mNewPlayedTime; }
 
-        public bool IsPlayedTimeUpdated { get { return mNewPlayedTime.HasValue; } }
         public TimeSpan? UpdatedPlayedTime { get { return mNewPlayedTime; } }
 
         public struct Builder
