@@ -61,7 +61,6 @@ public static class Scenes
         var input = level.GameInput = Child(level.gameObject, "GameInput").AddComponent<GameInput>();
         input.Tap = Child(input.gameObject, "Tap").AddComponent<Tap>();
         input.GameCamera = Child(input.gameObject, "GameCamera").AddComponent<GameCamera>();
-        input.GameCamera.gameObject.AddComponent<Camera>().cullingMask = -1;
         input.CameraStuff = Child(input.gameObject, "CameraStuff").AddComponent<CameraStuff>();
         input.CameraStuff.LightProjector = Child(input.CameraStuff.gameObject, "LightProjector").AddComponent<Camera>();
         var shadow = Child(input.CameraStuff.gameObject, "ShadowProjector");

@@ -89,6 +89,8 @@ public class SocialTests
         Assert.Equal(new[] { l1, "X" }, Done());
         r.ShowSaveUI();
         Assert.Equal(new[] { l1 }, Done());
+        Game.Start(restart: true); r = Rate();
+        Assert.Equal(new[] { l1 }, Done());
         var cloud = Path.Combine(Application.persistentDataPath, "cloud", "PlayerState.sav");
         var bytes = File.ReadAllBytes(cloud);
         r.ClearLocalState(); r.Logout();

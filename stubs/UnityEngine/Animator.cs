@@ -33,9 +33,10 @@ namespace UnityEngine
 
         public void AddBehaviour(StateMachineBehaviour behaviour) => _behaviours.Add(behaviour); // stand-in-only
 
+        // The state already playing goes on: no transition, as in Unity.
         public void Play(string stateName)
         {
-            if (!_on) return;
+            if (!_on || _next == null && stateName == _current) return;
             if (_next != null) EndTransition();
             Exit(_current);
             _current = stateName;

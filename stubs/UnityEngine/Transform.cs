@@ -33,8 +33,12 @@ namespace UnityEngine
                 for (var t = _parent; t != null; t = t._parent) p = t.localRotation * Mul(t.localScale, p) + t.localPosition;
                 return p;
             }
-            set => localPosition = _parent == null ? value : Inverse(_parent.rotation) * Div(value - _parent.position, _parent.lossyScale);
+            set => localPosition = _parent == null ? value : _parent.ToLocal(value);
         }
+
+        // A world point in this transform's local space: each level's scale, rotation and position undone in turn.
+        Vector3 ToLocal(Vector3 world) =>
+            Div(Inverse(localRotation) * ((_parent == null ? world : _parent.ToLocal(world)) - localPosition), localScale);
 
         public Quaternion rotation
         {
