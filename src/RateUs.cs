@@ -60,6 +60,7 @@ public class RateUs : MonoBehaviour
     public void PassLevel()
     {
         GameCore.Instance.PlayerState.PassCurrentLevel();
+        GameCore.Instance.OnLevelPassed.Invoke();
     }
 
 }

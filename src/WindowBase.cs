@@ -88,8 +88,11 @@ public class WindowBase : MonoBehaviour
 	{
 		// Removes this window before OnClose runs, so cascaded closes do not find it still listed.
 		_allOpened.Remove(this);
+		// Unhooked from its parent first, so two windows that closed each other stop there.
+		if (_parent) _parent.OnClose.RemoveListener(Close);
 		OnClose.Invoke();
 		gameObject.SetActive(false);
+		if (Current == this) Current = null;
 	}
 
 	private static List<WindowBase> _allOpened = new List<WindowBase>();

@@ -35,6 +35,8 @@ public class BoardTests
         v[0].Data.Count = 0;
         Assert.True(v[1].Toggle.isOn);
         Assert.False(v[0].Toggle.isOn);
+        v[1].Toggle.OnPointerClick(null);
+        Assert.True(v[1].Toggle.isOn);
         var old = Level.Instance;
         var l = new GameObject().AddComponent<Level>();
         l.IsTutorial = true;

@@ -54,7 +54,7 @@ public class HintTests
         Game.Start();
         var p = Panel(out var h, out var used);
         Click(p.Hint);
-        Game.Core.OnLevelPassed.Invoke();
+        new GameObject().AddComponent<RateUs>().PassLevel();
         Assert.True(!On(h) && On(p.Hint) && !On(p.HintNext));
         Game.Load(Game.LevelAt(0, 1));
         h = Level.Instance.GetComponentInChildren<LevelHint>(true);

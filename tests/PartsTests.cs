@@ -69,6 +69,7 @@ public class PartsTests
         Near(V(.6f, 0, .8f), fx[0].rotation * V(0, 0, 1));
         Equal(5, fx[0].localScale.z);
         Equal(green, fx[0].GetComponent<ParticleSystem>().main.startColor.color);
+        F(62); False(fx[0]);
     }
 
     [Fact]

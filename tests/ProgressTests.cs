@@ -55,6 +55,9 @@ public class ProgressTests
         Assert.True(P.Get(d => d.TutorialPassed));
         Assert.Equal(2, Done.Length);
         Assert.Equal(L(0, 1).PathId, Last);
+        Game.Load(L(2, 2));
+        Pass();
+        Assert.Equal(L(2, 2).PathId, Last);
     }
 
     [Fact]

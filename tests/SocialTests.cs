@@ -166,6 +166,8 @@ public class SocialTests
         w[0].Close();
         Assert.Equal(1, closed);
         Assert.False(w[0].Active || w[1].Active);
+        w[0].Show(); w[0].Close();
+        Assert.False(w[0].Active || w[1].Active);
         w[2].Show(); w[3].Show(WindowBase.ShowOptions.CloseOthers);
         Assert.False(w[2].Active); Assert.True(w[3].Active);
         w[4].ShowHideOthers();

@@ -36,7 +36,8 @@ namespace UnityEngine.UI
         [SerializeField] ToggleGroup _group;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        // Turning one on turns the rest of its group off; onValueChanged only on a change.
+        // Turning one on turns the rest of its group off; the group's last one stays on (Unity's
+        // allowSwitchOff is false by default); onValueChanged only on a change.
         public bool isOn
         {
             get { return _isOn; }
@@ -44,6 +45,7 @@ namespace UnityEngine.UI
             {
                 if (_isOn == value) return;
                 _isOn = value;
+                if (!_isOn && _group != null && IsActive() && !_group.AnyTogglesOn()) { _isOn = true; return; }
                 if (_isOn && _group != null && IsActive()) _group.NotifyToggleOn(this);
                 onValueChanged.Invoke(_isOn);
             }

@@ -64,11 +64,12 @@ namespace RayTrace.GUI
                     d.BoxesUnlocked.Add(data.NextBox.FolderNameId);
             });
 
-            // When the next box is still locked, the player stays on the current level.
+            // When the next box is still locked, or no level follows, the player stays on the
+            // current level.
             GameCore.PlayerPrefsHelper.LastLevelId = 
                 data.NextLevelIsFromBoxThatIsLocked ? 
                     data.Cur.PathId : 
-                    data.NextLevel.PathId;
+                    (data.NextLevel ?? data.Cur).PathId;
 
             int boxNumber = data.BoxNumber(data.NextBox);
 

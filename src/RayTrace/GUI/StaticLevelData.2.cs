@@ -112,7 +112,7 @@ namespace RayTrace.GUI
 						return false;
 					}
 
-					if (!NextLevel.PathId.Contains(NextBox.FolderNameId))
+					if (NextLevel == null || !NextLevel.PathId.Contains(NextBox.FolderNameId))
 					{
 						return false;
 					}
