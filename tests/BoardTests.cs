@@ -1,99 +1,107 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class BoardTests
 {
-    static PointerEventData P(float x, float z) => Game.Pointer(new Vector3(x, 0, z));
-    static string Txt(Component v) => v.GetComponent<Text>().text;
-    static Tile T(int x, int z) => Level.Instance.Grid.Tiles[new Vector3(x, 0, z)];
-    static DraggingView Fx(EffectorCountView v) => (DraggingView)typeof(EffectorCountView)
-        .GetField("_fx", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(v);
-    static bool Is(Component c, string s) =>
-        c.GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).shortNameHash == Animator.StringToHash(s);
-    static T El<T>(GameObject p, bool on = true) where T : GridElement
+    static PointerEventData PointerAt(float x, float z) => Game.Pointer(new Vector3(x, 0, z));
+
+    static string CountText(Component view) => view.GetComponent<Text>().text;
+
+    static Tile TileAt(int x, int z) => Level.Instance.Grid.Tiles[new Vector3(x, 0, z)];
+
+    // The drag preview that EffectorCountView instantiates sits at the root of the active scene.
+    static DraggingView DragViewInScene() => SceneManager.GetActiveScene().GetRootGameObjects()
+        .Select(root => root.GetComponent<DraggingView>()).Single(dragView => dragView != null);
+
+    static bool IsPlaying(Component component, string state) =>
+        component.GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).shortNameHash == Animator.StringToHash(state);
+
+    static TElement NewElement<TElement>(GameObject parent, bool active = true) where TElement : GridElement
     {
-        var g = new GameObject();
-        g.transform.SetParent(p.transform, false);
-        new GameObject().AddComponent<Animator>().transform.SetParent(g.transform, false);
-        g.SetActive(on);
-        return g.AddComponent<T>();
+        var element = new GameObject();
+        element.transform.SetParent(parent.transform, false);
+        new GameObject().AddComponent<Animator>().transform.SetParent(element.transform, false);
+        element.SetActive(active);
+        return element.AddComponent<TElement>();
     }
+
+    static bool IsShown(Component component) => component.gameObject.activeSelf;
 
     [Fact]
     public void StockViews()
     {
         Game.Start();
-        var v = Game.Views;
-        Assert.Equal(v[0].EffectorTypeSprites.Take(2), v.Select(x => x.Image.sprite));
-        Assert.Equal(new[] { "2", "1" }, v.Select(Txt));
-        Assert.True(v[0].Toggle.isOn);
-        Assert.All(v, x => Assert.Equal(0, x.transform.childCount));
-        v[0].Data.Count = 0;
-        Assert.True(v[1].Toggle.isOn);
-        Assert.False(v[0].Toggle.isOn);
-        v[1].Toggle.OnPointerClick(null);
-        Assert.True(v[1].Toggle.isOn);
-        var old = Level.Instance;
-        var l = new GameObject().AddComponent<Level>();
-        l.IsTutorial = true;
-        l.Mirrors = old.Mirrors;
+        var views = Game.Views;
+        Assert.Equal(views[0].EffectorTypeSprites.Take(2), views.Select(view => view.Image.sprite));
+        Assert.Equal(new[] { "2", "1" }, views.Select(CountText));
+        Assert.True(views[0].Toggle.isOn);
+        Assert.All(views, view => Assert.Equal(0, view.transform.childCount));
+        views[0].Data.Count = 0;
+        Assert.True(views[1].Toggle.isOn);
+        Assert.False(views[0].Toggle.isOn);
+        views[1].Toggle.OnPointerClick(null);
+        Assert.True(views[1].Toggle.isOn);
+        var oldLevel = Level.Instance;
+        var tutorial = new GameObject().AddComponent<Level>();
+        tutorial.IsTutorial = true;
+        tutorial.Mirrors = oldLevel.Mirrors;
         Game.Frames();
         Assert.Equal(new[] { "MirrorGlow", "DeintersectorGlow" },
-            Game.Views.Select(x => x.transform.Cast<Transform>().Single().name));
+            Game.Views.Select(view => view.transform.Cast<Transform>().Single().name));
     }
 
     [Fact]
     public void DragToPlace()
     {
         Game.Start();
-        var v = Game.Views;
-        var d = v[0].GetComponent<GestureDrag>();
-        d.OnBeginDrag(P(1.2f, .9f));
-        var fx = Fx(v[0]);
-        d.OnDrag(P(2.4f, 1.1f));
-        Assert.Equal(new Vector3(2.4f, 0, 1.1f), fx.transform.position);
+        var views = Game.Views;
+        var drag = views[0].GetComponent<GestureDrag>();
+        drag.OnBeginDrag(PointerAt(1.2f, .9f));
+        var dragView = DragViewInScene();
+        drag.OnDrag(PointerAt(2.4f, 1.1f));
+        Assert.Equal(new Vector3(2.4f, 0, 1.1f), dragView.transform.position);
         Game.Frames();
-        Assert.Equal(new Vector3(2, 0, 1), fx.CrossFx.position);
-        d.OnEndDrag(P(2.4f, 1.1f));
+        Assert.Equal(new Vector3(2, 0, 1), dragView.CrossFx.position);
+        drag.OnEndDrag(PointerAt(2.4f, 1.1f));
         Game.Frames();
-        Assert.False(fx);
+        Assert.False(dragView);
         Assert.Equal(new Vector3(2, 0, 1), Level.Instance.GetComponentInChildren<Effector>().transform.position);
-        Assert.Equal(Tile.StateEnum.Busy, T(2, 1).State);
-        Assert.Equal("1", Txt(v[0]));
-        d.OnBeginDrag(P(1.4f, .6f));
-        fx = Fx(v[0]);
-        var mirror = fx.EffectorParts[0].sharedMaterial;
-        d.OnDrag(P(1.4f, .6f));
-        d.OnDrag(P(2.4f, 1.1f));
-        Assert.Same(fx.CrossInvalid, fx.Cross.sharedMaterial);
-        Assert.Same(mirror, fx.EffectorParts[0].sharedMaterial);
+        Assert.Equal(Tile.StateEnum.Busy, TileAt(2, 1).State);
+        Assert.Equal("1", CountText(views[0]));
+        drag.OnBeginDrag(PointerAt(1.4f, .6f));
+        dragView = DragViewInScene();
+        var mirror = dragView.EffectorParts[0].sharedMaterial;
+        drag.OnDrag(PointerAt(1.4f, .6f));
+        drag.OnDrag(PointerAt(2.4f, 1.1f));
+        Assert.Same(dragView.CrossInvalid, dragView.Cross.sharedMaterial);
+        Assert.Same(mirror, dragView.EffectorParts[0].sharedMaterial);
         Game.Frames(30);
-        Assert.Equal(new Vector3(1, 0, 1), fx.transform.position);
+        Assert.Equal(new Vector3(1, 0, 1), dragView.transform.position);
         GameInputModifier.Remove = true;
-        d.OnDrag(P(1, 1));
-        d.OnDrag(P(2.4f, 1.1f));
+        drag.OnDrag(PointerAt(1, 1));
+        drag.OnDrag(PointerAt(2.4f, 1.1f));
         GameInputModifier.Remove = false;
-        Assert.Same(fx.MirrorInvalid, fx.EffectorParts[0].sharedMaterial);
-        Assert.Equal(new Vector3(2.4f, 0, 1.1f), fx.transform.position);
-        d.OnEndDrag(P(3, 3));
+        Assert.Same(dragView.MirrorInvalid, dragView.EffectorParts[0].sharedMaterial);
+        Assert.Equal(new Vector3(2.4f, 0, 1.1f), dragView.transform.position);
+        drag.OnEndDrag(PointerAt(3, 3));
         Game.Frames();
-        Assert.False(fx);
-        Assert.Equal(Tile.StateEnum.Busy, T(3, 3).State);
-        Assert.Equal("0", Txt(v[0]));
-        Assert.True(v[1].Toggle.isOn);
-        d = v[1].GetComponent<GestureDrag>();
-        d.OnBeginDrag(P(1, 2));
-        fx = Fx(v[1]);
-        d.OnDrag(P(0, 0));
-        Assert.False(fx.gameObject.activeSelf);
-        d.OnEndDrag(P(0, 0));
+        Assert.False(dragView);
+        Assert.Equal(Tile.StateEnum.Busy, TileAt(3, 3).State);
+        Assert.Equal("0", CountText(views[0]));
+        Assert.True(views[1].Toggle.isOn);
+        drag = views[1].GetComponent<GestureDrag>();
+        drag.OnBeginDrag(PointerAt(1, 2));
+        dragView = DragViewInScene();
+        drag.OnDrag(PointerAt(0, 0));
+        Assert.False(dragView.gameObject.activeSelf);
+        drag.OnEndDrag(PointerAt(0, 0));
         Game.Frames();
-        Assert.False(fx);
-        Assert.Equal("1", Txt(v[1]));
+        Assert.False(dragView);
+        Assert.Equal("1", CountText(views[1]));
         Assert.Equal(2, Level.Instance.GetComponentsInChildren<Effector>().Length);
     }
 
@@ -101,55 +109,59 @@ public class BoardTests
     public void TapPlacesAndReturnsToStock()
     {
         Game.Start();
-        var g = new GameObject().AddComponent<GroundListener>();
-        g.OnPointerUp.AddPersistentListener(Game.Views[0], "OnPlace");
+        var ground = new GameObject().AddComponent<GroundListener>();
+        ground.OnPointerUp.AddPersistentListener(Game.Views[0], "OnPlace");
         var tap = Level.Instance.GameInput.Tap;
-        tap.OnPointerClick(P(1, 2));
-        Assert.Equal(Tile.StateEnum.Busy, T(1, 2).State);
-        tap.OnPointerClick(P(1, 2));
-        Assert.Equal("1", Txt(Game.Views[0]));
-        g.enabled = false;
-        tap.OnPointerClick(P(2.5f, .5f));
-        Assert.Equal(Tile.StateEnum.Free, T(2, 0).State);
-        g.enabled = true;
-        tap.OnPointerClick(P(2.5f, .5f));
-        Assert.Equal(Tile.StateEnum.Busy, T(2, 0).State);
-        tap.OnPointerClick(P(3, 3));
-        Assert.Equal(new[] { "0", "0" }, Game.Views.Select(Txt));
+        tap.OnPointerClick(PointerAt(1, 2));
+        Assert.Equal(Tile.StateEnum.Busy, TileAt(1, 2).State);
+        tap.OnPointerClick(PointerAt(1, 2));
+        Assert.Equal("1", CountText(Game.Views[0]));
+        ground.enabled = false;
+        tap.OnPointerClick(PointerAt(2.5f, .5f));
+        Assert.Equal(Tile.StateEnum.Free, TileAt(2, 0).State);
+        ground.enabled = true;
+        tap.OnPointerClick(PointerAt(2.5f, .5f));
+        Assert.Equal(Tile.StateEnum.Busy, TileAt(2, 0).State);
+        tap.OnPointerClick(PointerAt(3, 3));
+        Assert.Equal(new[] { "0", "0" }, Game.Views.Select(CountText));
         Assert.Equal(EffectorTypeEnum.Deintersector, Level.Instance.GetComponentsInChildren<Effector>()[2].Type);
-        tap.OnPointerClick(P(3, 0));
-        Assert.Equal(Tile.StateEnum.Free, T(3, 0).State);
-        var e = Level.Instance.GetComponentInChildren<Effector>();
-        var a = e.GetComponentInChildren<Animator>();
-        a.Play("IN");
-        a.Play("OUT");
-        Assert.Equal("1", Txt(Game.Views[0]));
-        Assert.Equal(Tile.StateEnum.Free, T(1, 2).State);
+        tap.OnPointerClick(PointerAt(3, 0));
+        Assert.Equal(Tile.StateEnum.Free, TileAt(3, 0).State);
+        var effector = Level.Instance.GetComponentInChildren<Effector>();
+        var animator = effector.GetComponentInChildren<Animator>();
+        animator.Play("IN");
+        animator.Play("OUT");
+        Assert.Equal("1", CountText(Game.Views[0]));
+        Assert.Equal(Tile.StateEnum.Free, TileAt(1, 2).State);
         Game.Frames();
-        Assert.False(e);
+        Assert.False(effector);
     }
 
     [Fact]
     public void PauseAndBlur()
     {
         Game.Start();
-        var gi = Level.Instance.GameInput;
-        var cam = gi.GameCamera.Camera;
-        var b = Game.Gui.BlurEffect;
-        var bc = b.GetComponentInChildren<Camera>(true);
-        GameObject[] pr = { gi.CameraStuff.LightProjector.gameObject, gi.CameraStuff.ShadowProjector.gameObject };
-        var c = new GameObject().AddComponent<GameCameraCallback>();
-        c.PauseAndBlur = true;
-        Assert.True(b.gameObject.activeSelf);
-        Assert.Equal(0, cam.cullingMask);
-        Assert.All(pr, p => Assert.False(p.activeSelf));
-        Assert.Equal(1, bc.RenderCount);
-        Assert.Same(b.Rt, bc.LastRenderTarget);
-        Assert.Same(b.Rt, Resources.Load<Material>("Materials/Blur").GetTexture("_MainTex"));
+        var gameInput = Level.Instance.GameInput;
+        var camera = gameInput.GameCamera.Camera;
+        var blur = Game.Gui.BlurEffect;
+        var blurCamera = blur.GetComponentInChildren<Camera>(true);
+        GameObject[] projectors =
+        {
+            gameInput.CameraStuff.LightProjector.gameObject,
+            gameInput.CameraStuff.ShadowProjector.gameObject,
+        };
+        var callback = new GameObject().AddComponent<GameCameraCallback>();
+        callback.PauseAndBlur = true;
+        Assert.True(blur.gameObject.activeSelf);
+        Assert.Equal(0, camera.cullingMask);
+        Assert.All(projectors, projector => Assert.False(projector.activeSelf));
+        Assert.Equal(1, blurCamera.RenderCount);
+        Assert.Same(blur.Rt, blurCamera.LastRenderTarget);
+        Assert.Same(blur.Rt, Resources.Load<Material>("Materials/Blur").GetTexture("_MainTex"));
         Assert.Equal(0, Time.timeScale);
-        c.PauseAndBlur = false;
-        Assert.Equal(-1, cam.cullingMask);
-        Assert.All(pr, p => Assert.True(p.activeSelf));
+        callback.PauseAndBlur = false;
+        Assert.Equal(-1, camera.cullingMask);
+        Assert.All(projectors, projector => Assert.True(projector.activeSelf));
         Assert.Equal(1, Time.timeScale);
     }
 
@@ -157,43 +169,51 @@ public class BoardTests
     public void ElementAnimation()
     {
         Host.Reset();
-        var o = new GameObject();
-        var oe = o.AddComponent<ObjectEnabler>();
-        var done = 0;
-        oe.OnOutCompleted.AddListener(() => done++);
-        var g = El<Effector>(o);
-        var f = El<FloorSlot>(o);
-        oe.AnimateIn(o.transform);
-        Assert.True(Is(f, "IN") && !Is(g, "IN"));
+        var owner = new GameObject();
+        var objectEnabler = owner.AddComponent<ObjectEnabler>();
+        var outCompleted = 0;
+        objectEnabler.OnOutCompleted.AddListener(() => outCompleted++);
+        var effector = NewElement<Effector>(owner);
+        var floor = NewElement<FloorSlot>(owner);
+        objectEnabler.AnimateIn(owner.transform);
+        Assert.True(IsPlaying(floor, "IN"));
+        Assert.False(IsPlaying(effector, "IN"));
         Game.Frames(1, .06f);
-        Assert.True(Is(g, "IN"));
-        oe.InOut = false;
-        Assert.True(Is(g, "OUT") && !Is(f, "OUT"));
+        Assert.True(IsPlaying(effector, "IN"));
+        objectEnabler.InOut = false;
+        Assert.True(IsPlaying(effector, "OUT"));
+        Assert.False(IsPlaying(floor, "OUT"));
         Game.Frames(1, .06f);
-        Assert.True(Is(f, "OUT") && done == 0);
+        Assert.True(IsPlaying(floor, "OUT"));
+        Assert.Equal(0, outCompleted);
         Game.Frames(1, .06f);
-        Assert.Equal(1, done);
+        Assert.Equal(1, outCompleted);
 
-        var r = new GameObject();
-        r.SetActive(false);
-        var ed = new GameObject().AddComponent<EnablerDisabler>();
-        ed.Root = r;
-        var a = El<GridElement>(ed.gameObject, false);
-        var c = El<GridElement>(ed.gameObject, false);
-        ed.InOut = true;
-        Assert.True(r.activeSelf && a.gameObject.activeSelf && Is(a, "IN") && !c.gameObject.activeSelf);
+        var root = new GameObject();
+        root.SetActive(false);
+        var enablerDisabler = new GameObject().AddComponent<EnablerDisabler>();
+        enablerDisabler.Root = root;
+        var first = NewElement<GridElement>(enablerDisabler.gameObject, false);
+        var second = NewElement<GridElement>(enablerDisabler.gameObject, false);
+        enablerDisabler.InOut = true;
+        Assert.True(root.activeSelf);
+        Assert.True(IsShown(first));
+        Assert.True(IsPlaying(first, "IN"));
+        Assert.False(IsShown(second));
         Game.Frames(1, .16f);
-        Assert.True(Is(c, "IN"));
-        ed.InOut = false;
-        Assert.True(Is(a, "OUT") && !Is(c, "OUT"));
+        Assert.True(IsPlaying(second, "IN"));
+        enablerDisabler.InOut = false;
+        Assert.True(IsPlaying(first, "OUT"));
+        Assert.False(IsPlaying(second, "OUT"));
         Game.Frames(1, .16f);
-        Assert.True(Is(c, "OUT") && r.activeSelf);
+        Assert.True(IsPlaying(second, "OUT"));
+        Assert.True(root.activeSelf);
         Game.Frames(1, .16f);
-        Assert.False(r.activeSelf);
+        Assert.False(root.activeSelf);
 
-        var fo = El<GridElement>(new GameObject()).transform.parent.gameObject.AddComponent<ForceInOut>();
-        Assert.True(Is(fo, "IN"));
-        fo.enabled = false;
-        Assert.True(Is(fo, "OUT"));
+        var forceInOut = NewElement<GridElement>(new GameObject()).transform.parent.gameObject.AddComponent<ForceInOut>();
+        Assert.True(IsPlaying(forceInOut, "IN"));
+        forceInOut.enabled = false;
+        Assert.True(IsPlaying(forceInOut, "OUT"));
     }
 }

@@ -44,5 +44,5 @@ public static class Game
     public static PointerEventData Pointer(Vector3 world) =>
         new PointerEventData(null) { pointerCurrentRaycast = new RaycastResult { worldPosition = world } };
 
-    public static int Sent(string name) => Analytics.Events.Count(e => e.Name == name);
+    public static int Sent(string name) => Analytics.Events.Count(sent => sent.Name == name);
 }

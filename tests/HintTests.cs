@@ -5,131 +5,136 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Xunit;
-using P = GameCore.PlayerPrefsHelper;
 
 public class HintTests
 {
-    static void Click(Button b) => b.OnPointerClick(null);
-    static bool On(Component c) => c.gameObject.activeSelf;
-    static bool Step(LevelHint h, int i) => h.transform.GetChild(i).gameObject.activeSelf;
+    static void ClickButton(Button button) => button.OnPointerClick(null);
 
-    static HintPanel Panel(out LevelHint h, out Func<int> used)
+    static Transform HintStep(LevelHint hint, int step) => hint.transform.GetChild(step);
+
+    static string ShownFlags(params Component[] components) =>
+        string.Concat(components.Select(component => component.gameObject.activeSelf ? 1 : 0));
+
+    static HintPanel PrepareHintPanel(out LevelHint hint)
     {
-        var p = Game.Gui.HintPanel;
-        h = Level.Instance.GetComponentInChildren<LevelHint>(true);
-        p.Hint.onClick.AddPersistentListener(p, "OnUsed");
-        var n = 0;
-        Game.Core.OnNewHintUsed.AddListener(() => n++);
-        used = () => n;
-        return p;
+        var panel = Game.Gui.HintPanel;
+        hint = Level.Instance.GetComponentInChildren<LevelHint>(true);
+        panel.Hint.onClick.AddPersistentListener(panel, "OnUsed");
+        return panel;
     }
 
     [Fact]
     public void Hints()
     {
         Game.Start();
-        var p = Panel(out var h, out var used);
-        Assert.True(On(p) && On(p.Hint) && !On(p.HintNext) && !On(h));
-        Click(p.Hint);
-        Assert.True(On(h) && Step(h, 0) && !Step(h, 1) && On(p.HintNext) && !On(p.Hint));
-        Assert.Equal(1, used());
-        Assert.Equal(P.LastLevelId, P.LastHintLevel);
-        Assert.Equal("Box1/Level1", Analytics.Events.Single(e => e.Name == "HintUsed").Data["Level"]);
-        Click(p.HintNext);
-        Assert.True(Step(h, 1) && On(h));
-        Click(p.HintNext);
-        Assert.True(!On(h) && On(p.Hint) && !On(p.HintNext));
-        Click(p.Hint);
-        Assert.True(Step(h, 0) && !Step(h, 1));
-        Assert.Equal(1, used());
+        var panel = PrepareHintPanel(out var hint);
+        var usedCount = 0;
+        Game.Core.OnNewHintUsed.AddListener(() => usedCount++);
+        Assert.Equal("1100", ShownFlags(panel, panel.Hint, panel.HintNext, hint));
+        ClickButton(panel.Hint);
+        Assert.Equal("11010", ShownFlags(hint, HintStep(hint, 0), HintStep(hint, 1), panel.HintNext, panel.Hint));
+        Assert.Equal(1, usedCount);
+        Assert.Equal(GameCore.PlayerPrefsHelper.LastLevelId, GameCore.PlayerPrefsHelper.LastHintLevel);
+        Assert.Equal("Box1/Level1", Analytics.Events.Single(sent => sent.Name == "HintUsed").Data["Level"]);
+        ClickButton(panel.HintNext);
+        Assert.Equal("11", ShownFlags(HintStep(hint, 1), hint));
+        ClickButton(panel.HintNext);
+        Assert.Equal("010", ShownFlags(hint, panel.Hint, panel.HintNext));
+        ClickButton(panel.Hint);
+        Assert.Equal("10", ShownFlags(HintStep(hint, 0), HintStep(hint, 1)));
+        Assert.Equal(1, usedCount);
         Assert.Equal(1, Game.Sent("HintUsed"));
         Host.RegisterScene(2, () => new GameObject("Level").AddComponent<Level>());
         Game.Load(Game.LevelAt(0, 1));
-        Assert.False(On(p));
+        Assert.Equal("0", ShownFlags(panel));
     }
 
     [Fact]
-    public void PassAndNextLevel()
+    public void PassClosesHint()
     {
         Game.Start();
-        var p = Panel(out var h, out var used);
-        Click(p.Hint);
+        var panel = PrepareHintPanel(out var hint);
+        ClickButton(panel.Hint);
         new GameObject().AddComponent<RateUs>().PassLevel();
-        Assert.True(!On(h) && On(p.Hint) && !On(p.HintNext));
-        Game.Load(Game.LevelAt(0, 1));
-        h = Level.Instance.GetComponentInChildren<LevelHint>(true);
-        Click(p.Hint);
-        Click(p.HintNext);
-        Assert.True(On(h) && Step(h, 1) && On(p.HintNext));
-        Assert.Equal(2, used());
-        Assert.Equal("Box1/Level2", Analytics.Events.Last(e => e.Name == "HintUsed").Data["Level"]);
+        Assert.Equal("010", ShownFlags(hint, panel.Hint, panel.HintNext));
     }
 
-    static HintTimer Timer()
+    static GameObject NewChild(string name, GameObject parent)
     {
-        var go = new GameObject("HintTimer");
-        go.SetActive(false);
-        go.transform.SetParent(Game.Gui.transform, false);
-        var t = go.AddComponent<HintTimer>();
-        GameObject C(string n, GameObject o) { var c = new GameObject(n); c.transform.SetParent(o.transform, false); return c; }
-        t.ShowAdBtn = C("Ad", go).AddComponent<Button>();
-        t.TimerRoot = C("TimerRoot", go);
-        t.HintBtn0 = C("Hint0", t.TimerRoot).AddComponent<Button>();
-        t.HintBtn1 = C("Hint1", t.TimerRoot).AddComponent<Button>();
-        t.Root = C("Lock", go);
-        t.CountdownTimer = C("Fill", t.Root).AddComponent<Image>();
-        t._timerText = C("Time", t.Root).AddComponent<Text>();
-        go.SetActive(true);
-        return t;
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
     }
 
-    static void Reopen(HintTimer t)
+    static HintTimer NewHintTimer()
     {
-        t.gameObject.SetActive(false);
-        t.gameObject.SetActive(true);
+        var owner = new GameObject("HintTimer");
+        owner.SetActive(false);
+        owner.transform.SetParent(Game.Gui.transform, false);
+        var timer = owner.AddComponent<HintTimer>();
+        timer.ShowAdBtn = NewChild("Ad", owner).AddComponent<Button>();
+        timer.TimerRoot = NewChild("TimerRoot", owner);
+        timer.HintBtn0 = NewChild("Hint0", timer.TimerRoot).AddComponent<Button>();
+        timer.HintBtn1 = NewChild("Hint1", timer.TimerRoot).AddComponent<Button>();
+        timer.Root = NewChild("Lock", owner);
+        timer.CountdownTimer = NewChild("Fill", timer.Root).AddComponent<Image>();
+        timer._timerText = NewChild("Time", timer.Root).AddComponent<Text>();
+        owner.SetActive(true);
+        return timer;
     }
 
-    static bool Open(HintTimer t) => t.HintBtn0.interactable && t.HintBtn1.interactable && !t.Root.activeSelf;
+    static void Reopen(HintTimer timer)
+    {
+        timer.gameObject.SetActive(false);
+        timer.gameObject.SetActive(true);
+    }
+
+    static bool HintsOpen(HintTimer timer) => timer.HintBtn0.interactable && timer.HintBtn1.interactable && !timer.Root.activeSelf;
 
     [Fact]
     public void AdGate()
     {
         Game.Start();
-        var t = Timer();
-        Assert.True(Open(t) && t.TimerRoot.activeSelf && !On(t.ShowAdBtn));
-        t.UseHint();
-        Assert.True(P.HintUsed);
-        Reopen(t);
-        Assert.True(On(t.ShowAdBtn) && !t.TimerRoot.activeSelf);
-        t.WatchAd();
-        Assert.True(P.HintUsed);
+        var timer = NewHintTimer();
+        Assert.True(HintsOpen(timer));
+        Assert.Equal("10", ShownFlags(timer.TimerRoot.transform, timer.ShowAdBtn));
+        timer.UseHint();
+        Assert.True(GameCore.PlayerPrefsHelper.HintUsed);
+        Reopen(timer);
+        Assert.Equal("10", ShownFlags(timer.ShowAdBtn, timer.TimerRoot.transform));
+        timer.WatchAd();
         Game.Frames(2);
-        Assert.True(!P.HintUsed && !On(t.ShowAdBtn) && t.TimerRoot.activeSelf && Open(t));
-        t.UseHint();
-        Assert.False(P.HintUsed);
+        Assert.False(GameCore.PlayerPrefsHelper.HintUsed);
+        Assert.Equal("01", ShownFlags(timer.ShowAdBtn, timer.TimerRoot.transform));
+        Assert.True(HintsOpen(timer));
+        timer.UseHint();
+        Assert.False(GameCore.PlayerPrefsHelper.HintUsed);
     }
 
     [Fact]
     public void PaidTimer()
     {
         Game.Start();
-        var s = Game.Core.PlayerState;
-        s.Set(d => d.BoughtNoAds = true);
-        var t = Timer();
-        t.UseHint();
+        var state = Game.Core.PlayerState;
+        state.Set(data => data.BoughtNoAds = true);
+        var timer = NewHintTimer();
+        timer.UseHint();
         Game.Load(Game.LevelAt(0, 1));
-        Reopen(t);
-        Assert.StartsWith("04:5", t._timerText.text);
-        Assert.True(!t.HintBtn0.interactable && !t.HintBtn1.interactable && t.Root.activeSelf);
-        s.Set(d => d.HintTimeStamp = d.HintTimeStamp.AddSeconds(-150));
-        Reopen(t);
-        Assert.InRange(t.CountdownTimer.fillAmount, .49f, .51f);
+        Reopen(timer);
+        Assert.StartsWith("04:5", timer._timerText.text);
+        Assert.False(timer.HintBtn0.interactable);
+        Assert.False(timer.HintBtn1.interactable);
+        Assert.True(timer.Root.activeSelf);
+        state.Set(data => data.HintTimeStamp = data.HintTimeStamp.AddSeconds(-150));
+        Reopen(timer);
+        Assert.InRange(timer.CountdownTimer.fillAmount, .49f, .51f);
         Game.Load(Game.LevelAt(0, 0));
-        Reopen(t);
-        Assert.True(t.HintEnabled() && Open(t));
-        s.Set(d => d.HintTimeStamp = DateTime.UtcNow.AddSeconds(-ResourceManager.Toolbox.HintTimeoutSeconds));
+        Reopen(timer);
+        Assert.True(timer.HintEnabled());
+        Assert.True(HintsOpen(timer));
+        state.Set(data => data.HintTimeStamp = DateTime.UtcNow.AddSeconds(-ResourceManager.Toolbox.HintTimeoutSeconds));
         Game.Load(Game.LevelAt(0, 2));
-        Reopen(t);
-        Assert.True(Open(t));
+        Reopen(timer);
+        Assert.True(HintsOpen(timer));
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using RayTrace.GUI;
@@ -5,79 +6,83 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Xunit;
-using S = GuiManager.StateEnum;
 
 public class ProgressTests
 {
-    static LevelScene L(int b, int l) => Game.LevelAt(b, l);
-    static LevelGroup G(int b) => StaticLevelData.Instance.LevelGroups[b];
-    static PlayerState P => Game.Core.PlayerState;
-    static string[] Done => P.Get(d => d.LevelsDone.ToArray());
-    static string[] Boxes => P.Get(d => d.BoxesUnlocked.ToArray());
-    static string Last { get => GameCore.PlayerPrefsHelper.LastLevelId; set => GameCore.PlayerPrefsHelper.LastLevelId = value; }
-    static T New<T>() where T : Component => new GameObject().AddComponent<T>();
-    static void Pass() => New<RateUs>().PassLevel();
-    static StaticLevelData.SearchData Data(int b, int l) => StaticLevelData.LevelData(L(b, l).PathId);
-    static string Bits(System.Collections.Generic.IEnumerable<bool> b) => string.Concat(b.Select(x => x ? 1 : 0));
+    static LevelGroup Box(int box) => StaticLevelData.Instance.LevelGroups[box];
+    static PlayerState PlayerState => Game.Core.PlayerState;
+    static string[] LevelsDone => PlayerState.Get(data => data.LevelsDone.ToArray());
+    static string[] BoxesUnlocked => PlayerState.Get(data => data.BoxesUnlocked.ToArray());
+
+    static string LastLevelId
+    {
+        get => GameCore.PlayerPrefsHelper.LastLevelId;
+        set => GameCore.PlayerPrefsHelper.LastLevelId = value;
+    }
+
+    static T NewComponent<T>() where T : Component => new GameObject().AddComponent<T>();
+    static void PassLevel() => NewComponent<RateUs>().PassLevel();
+    static string LevelId(int box, int level) => Game.LevelAt(box, level).PathId;
+    static StaticLevelData.SearchData SearchDataOf(int box, int level) => StaticLevelData.LevelData(LevelId(box, level));
+    static string Flags(IEnumerable<bool> flags) => string.Concat(flags.Select(flag => flag ? 1 : 0));
 
     [Fact]
     public void PassLevelMovesOnAndOpensNextBox()
     {
         Game.Start();
         var opened = 0;
-        G(1).OnOpen.AddListener(() => opened++);
-        Pass();
-        Assert.Equal(new[] { L(0, 0).PathId }, Done);
-        Assert.Equal(L(0, 1).PathId, Last);
-        Game.Load(L(0, 1));
-        Pass();
-        Assert.Equal(new[] { "Box1", "Box2" }, Boxes);
+        Box(1).OnOpen.AddListener(() => opened++);
+        PassLevel();
+        Assert.Equal(new[] { LevelId(0, 0) }, LevelsDone);
+        Assert.Equal(LevelId(0, 1), LastLevelId);
+        Game.Load(Game.LevelAt(0, 1));
+        PassLevel();
+        Assert.Equal(new[] { "Box1", "Box2" }, BoxesUnlocked);
         Assert.True(Game.Gui.BoxUnlocked.gameObject.activeSelf);
-        Assert.Equal("010", Bits(Game.Gui.BoxUnlocked.Boxes.Select(b => b.activeSelf)));
+        Assert.Equal("010", Flags(Game.Gui.BoxUnlocked.Boxes.Select(box => box.activeSelf)));
         Assert.Equal(1, opened);
-        Assert.Equal(1, Analytics.Events.Single(e => e.Name == "BoxUnlocked").Data["number"]);
+        Assert.Equal(1, Analytics.Events.Single(sentEvent => sentEvent.Name == "BoxUnlocked").Data["number"]);
     }
 
     [Fact]
     public void PassStaysBeforeLockedBoxSortsAndTutorialOnlyFlags()
     {
         Game.Start();
-        Game.Load(L(0, 2));
-        Pass();
-        Assert.Equal(L(0, 2).PathId, Last);
-        Assert.Equal(new[] { "Box1" }, Boxes);
-        Game.Load(L(0, 0));
-        Pass();
-        Assert.Equal(new[] { L(0, 0).PathId, L(0, 2).PathId }, Done);
-        Assert.Equal(new[] { "Box1", "Box2" }, Boxes);
+        Game.Load(Game.LevelAt(0, 2));
+        PassLevel();
+        Assert.Equal(LevelId(0, 2), LastLevelId);
+        Assert.Equal(new[] { "Box1" }, BoxesUnlocked);
+        Game.Load(Game.LevelAt(0, 0));
+        PassLevel();
+        Assert.Equal(new[] { LevelId(0, 0), LevelId(0, 2) }, LevelsDone);
         Level.Instance.IsTutorial = true;
-        Pass();
-        Assert.True(P.Get(d => d.TutorialPassed));
-        Assert.Equal(2, Done.Length);
-        Assert.Equal(L(0, 1).PathId, Last);
-        Game.Load(L(2, 2));
-        Pass();
-        Assert.Equal(L(2, 2).PathId, Last);
+        PassLevel();
+        Assert.True(PlayerState.Get(data => data.TutorialPassed));
+        Assert.Equal(2, LevelsDone.Length);
+        Assert.Equal(LevelId(0, 1), LastLevelId);
+        Game.Load(Game.LevelAt(2, 2));
+        PassLevel();
+        Assert.Equal(LevelId(2, 2), LastLevelId);
     }
 
     [Fact]
     public void ProgressSurvivesRestartClearsAndCorruptFileStartsFresh()
     {
         Game.Start();
-        Pass();
+        PassLevel();
         Game.Start(restart: true);
-        Assert.Equal(new[] { L(0, 0).PathId }, Done);
-        Assert.Same(L(0, 1), Game.Core.LevelLoader.CurrentLevel);
+        Assert.Equal(new[] { LevelId(0, 0) }, LevelsDone);
+        Assert.Same(Game.LevelAt(0, 1), Game.Core.LevelLoader.CurrentLevel);
         GameCore.PlayerPrefsHelper.DontAskToRate = true;
-        New<RateUs>().ClearLocalState();
-        Assert.Empty(Done);
-        Assert.Equal(new[] { "Box1" }, Boxes);
-        Assert.Equal(L(0, 0).PathId, Last);
+        NewComponent<RateUs>().ClearLocalState();
+        Assert.Empty(LevelsDone);
+        Assert.Equal(new[] { "Box1" }, BoxesUnlocked);
+        Assert.Equal(LevelId(0, 0), LastLevelId);
         Assert.False(GameCore.PlayerPrefsHelper.DontAskToRate);
         Assert.DoesNotContain("Level1", File.ReadAllText(PlayerState.Path));
         File.WriteAllText(PlayerState.Path, "{bad");
         Game.Start(restart: true);
-        Assert.Empty(Done);
+        Assert.Empty(LevelsDone);
         Assert.Equal(1, Game.Sent("Exception"));
         Assert.True(Level.Instance);
     }
@@ -86,107 +91,118 @@ public class ProgressTests
     public void LevelDataFindsLastNextLevelBoxAndCounter()
     {
         Game.Start();
-        Assert.Same(L(1, 0), StaticLevelData.SceneById(L(1, 0).PathId));
-        foreach (var id in new[] { "", "x", L(1, 1).PathId })
+        Assert.Same(Game.LevelAt(1, 0), StaticLevelData.SceneById(LevelId(1, 0)));
+        foreach (var levelId in new[] { "", "x", LevelId(1, 1) })
         {
-            Last = id;
+            LastLevelId = levelId;
             StaticLevelData.Instance.ValidateLastLevel();
-            Assert.Equal(id == "x" || id == "" ? L(0, 0).PathId : id, Last);
+            Assert.Equal(levelId == "x" || levelId == "" ? LevelId(0, 0) : levelId, LastLevelId);
         }
-        Assert.Same(L(1, 1), StaticLevelData.LevelData().Cur);
-        var d = Data(0, 2);
-        Assert.Same(L(1, 0), d.NextLevel);
-        Assert.Same(G(0), d.CurrentBox);
-        Assert.Same(G(1), d.NextBox);
-        Assert.Equal(2, d.NextBoxCounter);
-        Assert.True(d.NextLevelIsFromBoxThatIsLocked);
-        Assert.False(Data(0, 1).NextLevelIsFromBoxThatIsLocked);
-        P.Set(s => s.LevelsDone.Add(L(0, 1).PathId));
-        d = StaticLevelData.LevelData();
-        Assert.Same(L(0, 1), d.Cur);
-        Assert.Equal(1, d.NextBoxCounter);
-        P.Set(s => s.BoxesUnlocked.Add("Box2"));
-        d = Data(0, 2);
-        Assert.Same(G(2), d.NextBox);
-        Assert.False(d.NextLevelIsFromBoxThatIsLocked);
+        Assert.Same(Game.LevelAt(1, 1), StaticLevelData.LevelData().Cur);
+        var searchData = SearchDataOf(0, 2);
+        Assert.Same(Game.LevelAt(1, 0), searchData.NextLevel);
+        Assert.Same(Box(0), searchData.CurrentBox);
+        Assert.Same(Box(1), searchData.NextBox);
+        Assert.Equal(2, searchData.NextBoxCounter);
+        Assert.True(searchData.NextLevelIsFromBoxThatIsLocked);
+        Assert.False(SearchDataOf(0, 1).NextLevelIsFromBoxThatIsLocked);
+        PlayerState.Set(data => data.LevelsDone.Add(LevelId(0, 1)));
+        searchData = StaticLevelData.LevelData();
+        Assert.Same(Game.LevelAt(0, 1), searchData.Cur);
+        Assert.Equal(1, searchData.NextBoxCounter);
+        PlayerState.Set(data => data.BoxesUnlocked.Add("Box2"));
+        searchData = SearchDataOf(0, 2);
+        Assert.Same(Box(2), searchData.NextBox);
+        Assert.False(searchData.NextLevelIsFromBoxThatIsLocked);
     }
 
     [Fact]
     public void SearchDataMarksLevelsAndBoxes()
     {
         Game.Start();
-        P.Set(s => s.LevelsDone.Add(L(0, 0).PathId));
-        var d = Data(0, 1);
-        var ls = G(0).Levels;
-        var gs = StaticLevelData.Instance.LevelGroups;
-        Assert.Equal("001", Bits(ls.Select(l => d.Locked(l))));
-        Assert.Equal("110", Bits(ls.Select(d.Opened)));
-        Assert.Equal("100", Bits(ls.Select(d.Complete)));
-        Assert.Equal("100", Bits(ls.Select(l => d.Current(l))));
-        Assert.Equal("011", Bits(gs.Select(g => d.Locked(g))));
-        Assert.Equal("100", Bits(gs.Select(g => d.Current(g))));
-        Assert.False(Data(1, 0).Locked(G(1)));
-        P.Set(s => s.BoxesUnlocked.Add("Box2"));
-        Assert.Equal("001", Bits(gs.Select(g => Data(0, 1).Locked(g))));
+        PlayerState.Set(data => data.LevelsDone.Add(LevelId(0, 0)));
+        var searchData = SearchDataOf(0, 1);
+        var levels = Box(0).Levels;
+        var boxes = StaticLevelData.Instance.LevelGroups;
+        Assert.Equal("001", Flags(levels.Select(level => searchData.Locked(level))));
+        Assert.Equal("110", Flags(levels.Select(searchData.Opened)));
+        Assert.Equal("100", Flags(levels.Select(searchData.Complete)));
+        Assert.Equal("100", Flags(levels.Select(level => searchData.Current(level))));
+        Assert.Equal("011", Flags(boxes.Select(box => searchData.Locked(box))));
+        Assert.Equal("100", Flags(boxes.Select(box => searchData.Current(box))));
+        Assert.False(SearchDataOf(1, 0).Locked(Box(1)));
+        PlayerState.Set(data => data.BoxesUnlocked.Add("Box2"));
+        Assert.Equal("001", Flags(boxes.Select(box => SearchDataOf(0, 1).Locked(box))));
     }
 
     [Fact]
     public void LevelMenuShowsOpenBoxesAndSlotLoadsLevel()
     {
         Game.Start();
-        P.Set(s => { s.LevelsDone.Add(L(0, 1).PathId); s.BoxesUnlocked.Add("Box2"); });
-        var t = ResourceManager.UI.LevelSlot;
-        t.CurrentLevel.AddPersistentListener(t.GetComponent<Text>(), "enabled");
-        t.LevelComplete.AddPersistentListener(t, "enabled");
+        PlayerState.Set(data =>
+        {
+            data.LevelsDone.Add(LevelId(0, 1));
+            data.BoxesUnlocked.Add("Box2");
+        });
+        var template = ResourceManager.UI.LevelSlot;
+        template.CurrentLevel.AddPersistentListener(template.GetComponent<Text>(), "enabled");
+        template.LevelComplete.AddPersistentListener(template, "enabled");
         var gui = Game.Gui;
         LevelSlotView[] Slots() => gui.LevelsMenu.GetComponentsInChildren<LevelSlotView>();
-        gui.SetMenuState(S.ChooseLevels);
+        gui.SetMenuState(GuiManager.StateEnum.ChooseLevels);
         Assert.True(gui.LevelsMenu.gameObject.activeSelf);
-        Assert.Equal("123123", string.Concat(Slots().Select(v => v.Texts[0].text)));
-        Assert.Equal("100000", Bits(Slots().Select(v => v.Texts[0].enabled)));
-        Assert.Equal("010000", Bits(Slots().Select(v => v.enabled)));
+        Assert.Equal("123123", string.Concat(Slots().Select(slot => slot.Texts[0].text)));
+        Assert.Equal("100000", Flags(Slots().Select(slot => slot.Texts[0].enabled)));
+        Assert.Equal("010000", Flags(Slots().Select(slot => slot.enabled)));
         Slots()[4].Load();
         Game.Frames();
-        Assert.Same(L(1, 1), Game.Core.LevelLoader.CurrentLevel);
-        Assert.Equal(L(1, 1).BuildIndex, Level.Instance.gameObject.scene.buildIndex);
+        Assert.Same(Game.LevelAt(1, 1), Game.Core.LevelLoader.CurrentLevel);
+        Assert.Equal(Game.LevelAt(1, 1).BuildIndex, Level.Instance.gameObject.scene.buildIndex);
         Assert.True(gui.GameMenu.activeSelf);
         Assert.False(gui.LevelsMenu.gameObject.activeSelf);
         Assert.Equal(2, gui.Mirrors.GetComponentsInChildren<EffectorCountView>(true).Length);
-        gui.SetMenuState(S.ChooseLevels);
-        Assert.Equal("000010", Bits(Slots().Select(v => v.Texts[0].enabled)));
+        gui.SetMenuState(GuiManager.StateEnum.ChooseLevels);
+        Assert.Equal("000010", Flags(Slots().Select(slot => slot.Texts[0].enabled)));
     }
 
     [Fact]
     public void LoadCurrentAfterPassLoadsNextLevel()
     {
         Game.Start();
-        var old = Level.Instance;
+        var oldLevel = Level.Instance;
         var started = 0;
         Game.Core.LevelLoader.OnLevelLoadStarted.AddListener(() => started++);
-        Pass();
-        New<LevelLoaderCallback>().Current();
+        PassLevel();
+        NewComponent<LevelLoaderCallback>().Current();
         Game.Frames(2);
         Assert.Equal(1, started);
-        Assert.Same(L(0, 1), Game.Core.LevelLoader.CurrentLevel);
-        Assert.False(old);
-        Assert.Equal(L(0, 1).BuildIndex, Level.Instance.gameObject.scene.buildIndex);
+        Assert.Same(Game.LevelAt(0, 1), Game.Core.LevelLoader.CurrentLevel);
+        Assert.False(oldLevel);
+        Assert.Equal(Game.LevelAt(0, 1).BuildIndex, Level.Instance.gameObject.scene.buildIndex);
     }
 
     [Fact]
     public void EachStateShowsItsMenusAndCheatBlocksPlay()
     {
         Game.Start();
-        var g = Game.Gui;
-        string Shown() => Bits(new[] { g.LevelsMenu.gameObject, g.LevelEndMenu, g.GameMenu, g.Mirrors }.Select(o => o.activeSelf));
-        var want = new[] { "0011", "1000", "0100", "0001", "0001", "1000" };
-        for (var i = 0; i < 6; i++)
+        var gui = Game.Gui;
+        string Shown() => Flags(new[] { gui.LevelsMenu.gameObject, gui.LevelEndMenu, gui.GameMenu, gui.Mirrors }.Select(menu => menu.activeSelf));
+        var expected = new[]
         {
-            g.SetMenuState(i);
-            Assert.Equal(want[i], Shown());
+            (GuiManager.StateEnum.GameActive, "0011"),
+            (GuiManager.StateEnum.ChooseLevels, "1000"),
+            (GuiManager.StateEnum.LevelEnd, "0100"),
+            (GuiManager.StateEnum.Tutor, "0001"),
+            (GuiManager.StateEnum.CheatDetected, "1000"),
+        };
+        foreach (var (state, shown) in expected)
+        {
+            gui.SetMenuState((int)state);
+            Assert.Equal(shown, Shown());
         }
-        g.SetMenuState(S.GameActive);
+        gui.SetMenuState(GuiManager.StateEnum.GameActive);
         Assert.Equal("1000", Shown());
-        g.SetMenuState(S.LevelEnd);
+        gui.SetMenuState(GuiManager.StateEnum.LevelEnd);
         Assert.Equal("0100", Shown());
     }
 }

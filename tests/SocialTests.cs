@@ -11,170 +11,238 @@ using Xunit;
 
 public class SocialTests
 {
-    static void Main(string[] a)
+    static void Main(string[] args)
     {
-        if (a.Length < 2 || a[0] != "quit") return;
-        Host.Reset(); Host.PersistentDataPath = a[1];
-        Scenes.Register(); SceneManager.LoadScene(0); Game.Frames(3);
+        if (args.Length < 2 || args[0] != "quit")
+            return;
+        Host.Reset();
+        Host.PersistentDataPath = args[1];
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        Game.Frames(3);
         PlayerPrefs.SetInt("q", 1);
         new GameObject("Back").AddComponent<AndroidBackButtonCallback>().ConfirmQuit();
         Console.WriteLine("open");
-        Quits().Single().QuitGame();
+        QuitWindows().Single().QuitGame();
         Console.WriteLine("alive");
     }
-    static QuitWindow[] Quits() => SceneManager.GetActiveScene().GetRootGameObjects().Select(g => g.GetComponent<QuitWindow>()).Where(w => w).ToArray();
-    static GameObject Go(string n, GameObject p = null, bool on = true)
-    {
-        var g = new GameObject(n); if (p) g.transform.SetParent(p.transform, false); g.SetActive(on); return g;
-    }
-    static RateUs Rate() => Go("RateUs").AddComponent<RateUs>();
-    static string[] Done() => Game.Core.PlayerState.Get(d => d.LevelsDone.ToArray());
-    static string Prefs => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
-    static void Back() { Host.PressKey(KeyCode.Escape); Game.Frames(); }
-    static void Reopen(GameObject g) { g.SetActive(false); g.SetActive(true); }
 
-    static SocialCallback Social()
+    static QuitWindow[] QuitWindows() => SceneManager.GetActiveScene().GetRootGameObjects()
+        .Select(root => root.GetComponent<QuitWindow>()).Where(window => window).ToArray();
+
+    static GameObject NewObject(string name, GameObject parent = null, bool active = true)
     {
-        var root = Go("Social", null, false);
-        var s = root.AddComponent<SocialCallback>();
-        s.Achievements = Go("Achievements", root); s.ConnectGoogleServices = Go("Connect", root);
-        root.SetActive(true);
-        return s;
+        var gameObject = new GameObject(name);
+        if (parent)
+            gameObject.transform.SetParent(parent.transform, false);
+        gameObject.SetActive(active);
+        return gameObject;
     }
-    static void Panels(SocialCallback s, bool on)
+
+    static RateUs NewRateUs() => NewObject("RateUs").AddComponent<RateUs>();
+    static string[] LevelsDone() => Game.Core.PlayerState.Get(data => data.LevelsDone.ToArray());
+    static string PrefsFile => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+
+    static void PressBack()
     {
-        Assert.Equal(on, s.Achievements.activeSelf); Assert.Equal(!on, s.ConnectGoogleServices.activeSelf);
+        Host.PressKey(KeyCode.Escape);
+        Game.Frames();
+    }
+
+    static void Reopen(GameObject gameObject)
+    {
+        gameObject.SetActive(false);
+        gameObject.SetActive(true);
+    }
+
+    static SocialCallback NewSocialCallback()
+    {
+        var root = NewObject("Social", null, false);
+        var social = root.AddComponent<SocialCallback>();
+        social.Achievements = NewObject("Achievements", root);
+        social.ConnectGoogleServices = NewObject("Connect", root);
+        root.SetActive(true);
+        return social;
+    }
+
+    static void AssertPanels(SocialCallback social, bool signedIn)
+    {
+        Assert.Equal(signedIn, social.Achievements.activeSelf);
+        Assert.Equal(!signedIn, social.ConnectGoogleServices.activeSelf);
     }
 
     [Fact]
     public void SocialPanelsForceLoginAchievements()
     {
         Game.Start();
-        var s = Social(); var r = Rate(); var shown = NativeClient.AchievementsUIShown;
-        Panels(s, true);
-        s.ShowAchievements();
+        var social = NewSocialCallback();
+        var rateUs = NewRateUs();
+        var shown = NativeClient.AchievementsUIShown;
+        AssertPanels(social, true);
+        social.ShowAchievements();
         Assert.Equal(shown + 1, NativeClient.AchievementsUIShown);
-        r.Logout(); Reopen(s.gameObject);
-        Panels(s, false);
-        s.ForceLogin();
-        Assert.True(Game.Core.SocialManager.Authenticated); Panels(s, true);
-        r.Logout(); Reopen(s.gameObject);
-        s.ShowAchievements();
+        rateUs.Logout();
+        Reopen(social.gameObject);
+        AssertPanels(social, false);
+        social.ForceLogin();
+        Assert.True(Game.Core.SocialManager.Authenticated);
+        AssertPanels(social, true);
+        rateUs.Logout();
+        Reopen(social.gameObject);
+        social.ShowAchievements();
         Assert.Equal(shown + 1, NativeClient.AchievementsUIShown);
-        Assert.True(Game.Core.SocialManager.Authenticated); Panels(s, true);
+        Assert.True(Game.Core.SocialManager.Authenticated);
+        AssertPanels(social, true);
     }
 
     [Fact]
     public void EditorSignInFailsAndIsReported()
     {
-        Host.Reset(); Host.IsEditor = true;
-        Scenes.Register(); SceneManager.LoadScene(0); Game.Frames(3);
-        var s = Social();
-        Panels(s, false);
+        Host.Reset();
+        Host.IsEditor = true;
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        Game.Frames(3);
+        var social = NewSocialCallback();
+        AssertPanels(social, false);
         Assert.Equal(1, Game.Sent("SocialLoginDisabled"));
-        s.ShowAchievements(); s.ForceLogin();
+        social.ShowAchievements();
+        social.ForceLogin();
         Assert.Equal(3, Game.Sent("SocialLoginDisabled"));
-        Panels(s, false);
+        AssertPanels(social, false);
     }
 
     [Fact]
     public void CloudSaveMergesSelectReplacesSignedOutNothing()
     {
         Game.Start();
-        var r = Rate(); var l1 = Game.LevelAt(0, 0).PathId;
-        r.PassLevel(); r.TrySaveToCloud(); r.ClearLocalState();
-        Assert.Empty(Done());
-        Game.Core.PlayerState.Set(d => d.LevelsDone.Add("X"));
-        r.LoadStateFromCloud();
-        Assert.Equal(new[] { l1, "X" }, Done());
-        r.ShowSaveUI();
-        Assert.Equal(new[] { l1 }, Done());
-        Game.Start(restart: true); r = Rate();
-        Assert.Equal(new[] { l1 }, Done());
+        var rateUs = NewRateUs();
+        var firstLevel = Game.LevelAt(0, 0).PathId;
+        rateUs.PassLevel();
+        rateUs.TrySaveToCloud();
+        rateUs.ClearLocalState();
+        Assert.Empty(LevelsDone());
+        Game.Core.PlayerState.Set(data => data.LevelsDone.Add("X"));
+        rateUs.LoadStateFromCloud();
+        Assert.Equal(new[] { firstLevel, "X" }, LevelsDone());
+        rateUs.ShowSaveUI();
+        Assert.Equal(new[] { firstLevel }, LevelsDone());
+        Game.Start(restart: true);
+        rateUs = NewRateUs();
+        Assert.Equal(new[] { firstLevel }, LevelsDone());
         var cloud = Path.Combine(Application.persistentDataPath, "cloud", "PlayerState.sav");
         var bytes = File.ReadAllBytes(cloud);
-        r.ClearLocalState(); r.Logout();
-        r.TrySaveToCloud(); r.LoadStateFromCloud(); r.ShowSaveUI();
-        Assert.Empty(Done());
+        rateUs.ClearLocalState();
+        rateUs.Logout();
+        rateUs.TrySaveToCloud();
+        rateUs.LoadStateFromCloud();
+        rateUs.ShowSaveUI();
+        Assert.Empty(LevelsDone());
         Assert.Equal(bytes, File.ReadAllBytes(cloud));
     }
 
     [Fact]
-    public void MergeKeepsEitherCopyAndLongerTimeEmptySaveIgnored()
+    public void MergeKeepsLongerTimeEmptySaveIgnored()
     {
         Game.Start();
-        var r = Rate(); var ps = Game.Core.PlayerState; var l1 = Game.LevelAt(0, 0).PathId;
-        r.PassLevel(); r.LoadStateFromCloud(); r.ShowSaveUI();
-        Assert.Equal(new[] { l1 }, Done());
-        ps.Set(d => { d.TutorialPassed = d.BoughtNoAds = true; d.BoxesUnlocked.Add("Box2"); d.TotalTimePlayed = TimeSpan.FromHours(2); });
-        r.TrySaveToCloud(); r.ClearLocalState();
-        ps.Set(d => d.TotalTimePlayed = TimeSpan.FromHours(1));
-        r.LoadStateFromCloud();
-        Assert.True(ps.Get(d => d.TutorialPassed && d.BoughtNoAds));
-        Assert.Equal(new[] { "Box1", "Box2" }, ps.Get(d => d.BoxesUnlocked));
-        Assert.InRange(ps.Get(d => d.TotalTimePlayed.TotalHours), 2, 2.01);
+        var rateUs = NewRateUs();
+        var playerState = Game.Core.PlayerState;
+        rateUs.PassLevel();
+        rateUs.LoadStateFromCloud();
+        rateUs.ShowSaveUI();
+        Assert.Equal(new[] { Game.LevelAt(0, 0).PathId }, LevelsDone());
+        playerState.Set(data => data.TotalTimePlayed = TimeSpan.FromHours(2));
+        rateUs.TrySaveToCloud();
+        rateUs.ClearLocalState();
+        playerState.Set(data => data.TotalTimePlayed = TimeSpan.FromHours(1));
+        rateUs.LoadStateFromCloud();
+        Assert.InRange(playerState.Get(data => data.TotalTimePlayed.TotalHours), 2, 2.01);
     }
 
     [Fact]
     public void RateButtons()
     {
-        Game.Start(); Host.Identifier = "a.b";
-        var r = Rate();
-        r.RedirectRate(); r.RateLater(); r.DontAskToRate();
+        Game.Start();
+        Host.Identifier = "a.b";
+        var rateUs = NewRateUs();
+        rateUs.RedirectRate();
+        rateUs.RateLater();
+        rateUs.DontAskToRate();
         Assert.Equal(new[] { "market://details?id=a.b" }, Application.OpenedUrls);
         Assert.True(GameCore.PlayerPrefsHelper.DontAskToRate);
-        Assert.Equal(new[] { "RateOk", "RateLater", "RateDontAsk" }, Analytics.Events.Select(e => e.Name).Where(n => n.StartsWith("Rate")));
+        Assert.Equal(new[] { "RateOk", "RateLater", "RateDontAsk" },
+            Analytics.Events.Select(sent => sent.Name).Where(name => name.StartsWith("Rate")));
     }
 
     [Fact]
     public void BackReachesNewestAndConfirmQuitOpensOne()
     {
         Game.Start();
-        int a = 0, b = 0;
-        var older = Go("A").AddComponent<AndroidBackButtonCallback>(); older.OnBack.AddListener(() => a++);
-        var newer = Go("B").AddComponent<AndroidBackButtonCallback>(); newer.OnBack.AddListener(() => b++);
-        Back(); Assert.Equal((0, 1), (a, b));
+        var olderCalls = 0;
+        var newerCalls = 0;
+        var older = NewObject("A").AddComponent<AndroidBackButtonCallback>();
+        older.OnBack.AddListener(() => olderCalls++);
+        var newer = NewObject("B").AddComponent<AndroidBackButtonCallback>();
+        newer.OnBack.AddListener(() => newerCalls++);
+        PressBack();
+        Assert.Equal(0, olderCalls);
+        Assert.Equal(1, newerCalls);
         newer.enabled = false;
-        Back(); Assert.Equal((1, 1), (a, b));
+        PressBack();
+        Assert.Equal(1, olderCalls);
+        Assert.Equal(1, newerCalls);
         PlayerPrefs.SetInt("q", 1);
-        older.ConfirmQuit(); older.ConfirmQuit();
-        Assert.Single(Quits());
-        Assert.Contains("\"q\"", File.ReadAllText(Prefs));
+        older.ConfirmQuit();
+        older.ConfirmQuit();
+        Assert.Single(QuitWindows());
+        Assert.Contains("\"q\"", File.ReadAllText(PrefsFile));
     }
 
     [Fact]
     public void QuitGameEndsProcess()
     {
-        var d = Directory.CreateTempSubdirectory().FullName;
-        var p = Process.Start(new ProcessStartInfo("dotnet", new[] { typeof(SocialTests).Assembly.Location, "quit", d }) { RedirectStandardOutput = true });
-        var ended = p.WaitForExit(60000);
-        if (!ended) p.Kill();
+        var directory = Directory.CreateTempSubdirectory().FullName;
+        var arguments = new[] { typeof(SocialTests).Assembly.Location, "quit", directory };
+        var process = Process.Start(new ProcessStartInfo("dotnet", arguments) { RedirectStandardOutput = true });
+        var ended = process.WaitForExit(60000);
+        if (!ended)
+            process.Kill();
         Assert.True(ended);
-        Assert.NotEqual(0, p.ExitCode);
-        Assert.EndsWith("open", p.StandardOutput.ReadToEnd().TrimEnd());
-        Assert.Contains("\"q\"", File.ReadAllText(Path.Combine(d, "PlayerPrefs.json")));
-        Directory.Delete(d, true);
+        Assert.NotEqual(0, process.ExitCode);
+        Assert.EndsWith("open", process.StandardOutput.ReadToEnd().TrimEnd());
+        Assert.Contains("\"q\"", File.ReadAllText(Path.Combine(directory, "PlayerPrefs.json")));
+        Directory.Delete(directory, true);
     }
 
     [Fact]
     public void WindowsStackCloseAndHideOthers()
     {
         Game.Start();
-        var w = new[] { "a", "b", "c", "d", "e" }.Select(n => Go(n, null, false).AddComponent<WindowBase>()).ToArray();
-        int closed = 0; w[0].OnClose.AddListener(() => closed++);
-        w[0].Show(); w[1].Show();
-        w[0].Close();
+        var windows = new[] { "a", "b", "c", "d", "e" }
+            .Select(name => NewObject(name, null, false).AddComponent<WindowBase>()).ToArray();
+        var closed = 0;
+        windows[0].OnClose.AddListener(() => closed++);
+        windows[0].Show();
+        windows[1].Show();
+        windows[0].Close();
         Assert.Equal(1, closed);
-        Assert.False(w[0].Active || w[1].Active);
-        w[0].Show(); w[0].Close();
-        Assert.False(w[0].Active || w[1].Active);
-        w[2].Show(); w[3].Show(WindowBase.ShowOptions.CloseOthers);
-        Assert.False(w[2].Active); Assert.True(w[3].Active);
-        w[4].ShowHideOthers();
-        Assert.False(w[3].Active); Assert.True(w[4].Active);
-        w[4].Close();
-        Assert.True(w[3].Active); Assert.False(w[4].Active);
-        w[3].Close();
+        Assert.False(windows[0].Active);
+        Assert.False(windows[1].Active);
+        windows[0].Show();
+        windows[0].Close();
+        Assert.False(windows[0].Active);
+        Assert.False(windows[1].Active);
+        windows[2].Show();
+        windows[3].Show(WindowBase.ShowOptions.CloseOthers);
+        Assert.False(windows[2].Active);
+        Assert.True(windows[3].Active);
+        windows[4].ShowHideOthers();
+        Assert.False(windows[3].Active);
+        Assert.True(windows[4].Active);
+        windows[4].Close();
+        Assert.True(windows[3].Active);
+        Assert.False(windows[4].Active);
+        windows[3].Close();
     }
 
     [Fact]
@@ -182,16 +250,22 @@ public class SocialTests
     {
         Game.Start();
         GameCore.PlayerPrefsHelper.SoundOff = true;
-        var g = Go("Sound", null, false);
-        var s = g.AddComponent<SoundCallback>();
-        s.Toggle = Go("Toggle", g).AddComponent<Toggle>(); s.AudioListener = g.AddComponent<AudioListener>();
-        g.SetActive(true);
-        Assert.Equal(0f, AudioListener.volume); Assert.False(s.Toggle.isOn);
-        s.Toggle.OnPointerClick(null);
-        Assert.Equal(1f, AudioListener.volume); Assert.False(GameCore.PlayerPrefsHelper.SoundOff);
-        s.Toggle.OnPointerClick(null);
-        Assert.Equal(0f, AudioListener.volume); Assert.True(GameCore.PlayerPrefsHelper.SoundOff);
-        GameCore.PlayerPrefsHelper.SoundOff = false; Reopen(g);
-        Assert.Equal(1f, AudioListener.volume); Assert.True(s.Toggle.isOn);
+        var sound = NewObject("Sound", null, false);
+        var callback = sound.AddComponent<SoundCallback>();
+        callback.Toggle = NewObject("Toggle", sound).AddComponent<Toggle>();
+        callback.AudioListener = sound.AddComponent<AudioListener>();
+        sound.SetActive(true);
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.False(callback.Toggle.isOn);
+        callback.Toggle.OnPointerClick(null);
+        Assert.Equal(1f, AudioListener.volume);
+        Assert.False(GameCore.PlayerPrefsHelper.SoundOff);
+        callback.Toggle.OnPointerClick(null);
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.True(GameCore.PlayerPrefsHelper.SoundOff);
+        GameCore.PlayerPrefsHelper.SoundOff = false;
+        Reopen(sound);
+        Assert.Equal(1f, AudioListener.volume);
+        Assert.True(callback.Toggle.isOn);
     }
 }

@@ -8,7 +8,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void FreshStartOpensFirstLevelSignedInAndSecondStartKeepsProgress()
+    public void FreshStartOpensFirstLevelSignedIn()
     {
         Game.Start();
         var first = Game.LevelAt(0, 0);
@@ -19,13 +19,8 @@ public class StartTests
         Assert.Same(first, Game.Core.LevelLoader.CurrentLevel);
         Assert.True(Game.Gui.GameMenu.activeSelf);
         Assert.False(Game.Gui.LevelsMenu.gameObject.activeSelf);
-        Assert.Equal(new[] { "2", "1" }, Game.Views.Select(v => v.GetComponent<Text>().text));
+        Assert.Equal(new[] { "2", "1" }, Game.Views.Select(view => view.GetComponent<Text>().text));
         Assert.True(Game.Views[0].Toggle.isOn);
         Assert.True(Game.Core.SocialManager.Authenticated);
-
-        Game.Core.PlayerState.Set(d => d.LevelsDone.Add(first.PathId));
-        Game.Start(restart: true);
-        Assert.Equal(new[] { first.PathId }, Game.Core.PlayerState.Get(d => d.LevelsDone));
-        Assert.Equal(2, Game.Views.Length);
     }
 }

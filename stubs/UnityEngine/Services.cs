@@ -12,7 +12,7 @@ namespace UnityEngine
     }
 
     // Clears what the classes of this part keep in statics; Host.Reset and Host.Restart call it.
-    internal static class E2Statics
+    internal static class ServiceStatics
     {
         internal static void Reset()
         {

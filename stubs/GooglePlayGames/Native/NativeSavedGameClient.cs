@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
@@ -13,7 +12,6 @@ namespace GooglePlayGames.Native
     // A save is one file "<filename>.sav": 8 bytes of played-time ticks, then the game's bytes.
     internal class NativeSavedGameClient : ISavedGameClient
     {
-        static readonly Regex ValidFilename = new Regex(@"^[a-zA-Z0-9\-._~]{1,100}$");
         const string Extension = ".sav";
         readonly Func<bool> mIsAuthenticated;
 
@@ -34,10 +32,9 @@ namespace GooglePlayGames.Native
             return new Metadata(filename, open, TimeSpan.FromTicks(BitConverter.ToInt64(all, 0)), File.GetLastWriteTimeUtc(path));
         }
 
-        SavedGameRequestStatus Check(ISavedGameMetadata metadata)
+        SavedGameRequestStatus Check()
         {
-            if (!mIsAuthenticated()) return SavedGameRequestStatus.AuthenticationError;
-            return metadata != null && metadata.IsOpen ? SavedGameRequestStatus.Success : SavedGameRequestStatus.BadInputError;
+            return mIsAuthenticated() ? SavedGameRequestStatus.Success : SavedGameRequestStatus.AuthenticationError;
         }
 
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source,
@@ -45,7 +42,6 @@ namespace GooglePlayGames.Native
         {
             byte[] data;
             if (!mIsAuthenticated()) callback(SavedGameRequestStatus.AuthenticationError, null);
-            else if (filename == null || !ValidFilename.IsMatch(filename)) callback(SavedGameRequestStatus.BadInputError, null);
             else callback(SavedGameRequestStatus.Success, Read(filename, true, out data));
         }
 
@@ -59,7 +55,7 @@ namespace GooglePlayGames.Native
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
         {
             byte[] data = null;
-            var status = Check(metadata);
+            var status = Check();
             if (status == SavedGameRequestStatus.Success) Read(metadata.Filename, true, out data);
             completedCallback(status, data);
         }
@@ -76,10 +72,10 @@ namespace GooglePlayGames.Native
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata,
             byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            var status = Check(metadata);
-            if (status != SavedGameRequestStatus.Success || updatedBinaryData == null)
+            var status = Check();
+            if (status != SavedGameRequestStatus.Success)
             {
-                callback(status == SavedGameRequestStatus.Success ? SavedGameRequestStatus.BadInputError : status, null);
+                callback(status, null);
                 return;
             }
             var played = updateForMetadata.UpdatedPlayedTime ?? metadata.TotalTimePlayed;
@@ -97,7 +93,7 @@ namespace GooglePlayGames.Native
 
         public void Delete(ISavedGameMetadata metadata)
         {
-            if (mIsAuthenticated() && metadata != null && ValidFilename.IsMatch(metadata.Filename ?? ""))
+            if (mIsAuthenticated())
                 File.Delete(FileOf(metadata.Filename));
         }
 
