@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using RayTrace.GUI;
 using UnityEngine;
@@ -43,6 +44,18 @@ public static class Game
 
     public static PointerEventData Pointer(Vector3 world) =>
         new PointerEventData(null) { pointerCurrentRaycast = new RaycastResult { worldPosition = world } };
+
+    public static GameObject NewObject(string name, GameObject parent = null, bool active = true)
+    {
+        var gameObject = new GameObject(name);
+        if (parent)
+            gameObject.transform.SetParent(parent.transform, false);
+        gameObject.SetActive(active);
+        return gameObject;
+    }
+
+    // A row of flags as a string of 1 and 0, such as "0110".
+    public static string Flags(IEnumerable<bool> flags) => string.Concat(flags.Select(flag => flag ? 1 : 0));
 
     public static int Sent(string name) => Analytics.Events.Count(sent => sent.Name == name);
 }

@@ -13,7 +13,7 @@ public class HintTests
     static Transform HintStep(LevelHint hint, int step) => hint.transform.GetChild(step);
 
     static string ShownFlags(params Component[] components) =>
-        string.Concat(components.Select(component => component.gameObject.activeSelf ? 1 : 0));
+        Game.Flags(components.Select(component => component.gameObject.activeSelf));
 
     static HintPanel PrepareHintPanel(out LevelHint hint)
     {
@@ -59,26 +59,19 @@ public class HintTests
         Assert.Equal("010", ShownFlags(hint, panel.Hint, panel.HintNext));
     }
 
-    static GameObject NewChild(string name, GameObject parent)
-    {
-        var child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
     static HintTimer NewHintTimer()
     {
         var owner = new GameObject("HintTimer");
         owner.SetActive(false);
         owner.transform.SetParent(Game.Gui.transform, false);
         var timer = owner.AddComponent<HintTimer>();
-        timer.ShowAdBtn = NewChild("Ad", owner).AddComponent<Button>();
-        timer.TimerRoot = NewChild("TimerRoot", owner);
-        timer.HintBtn0 = NewChild("Hint0", timer.TimerRoot).AddComponent<Button>();
-        timer.HintBtn1 = NewChild("Hint1", timer.TimerRoot).AddComponent<Button>();
-        timer.Root = NewChild("Lock", owner);
-        timer.CountdownTimer = NewChild("Fill", timer.Root).AddComponent<Image>();
-        timer._timerText = NewChild("Time", timer.Root).AddComponent<Text>();
+        timer.ShowAdBtn = Game.NewObject("Ad", owner).AddComponent<Button>();
+        timer.TimerRoot = Game.NewObject("TimerRoot", owner);
+        timer.HintBtn0 = Game.NewObject("Hint0", timer.TimerRoot).AddComponent<Button>();
+        timer.HintBtn1 = Game.NewObject("Hint1", timer.TimerRoot).AddComponent<Button>();
+        timer.Root = Game.NewObject("Lock", owner);
+        timer.CountdownTimer = Game.NewObject("Fill", timer.Root).AddComponent<Image>();
+        timer._timerText = Game.NewObject("Time", timer.Root).AddComponent<Text>();
         owner.SetActive(true);
         return timer;
     }

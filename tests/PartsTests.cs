@@ -15,12 +15,7 @@ public class PartsTests
 {
     static T Create<T>(string name = "o") where T : Component => new GameObject(name).AddComponent<T>();
 
-    static GameObject Inactive()
-    {
-        var inactive = new GameObject("off");
-        inactive.SetActive(false);
-        return inactive;
-    }
+    static GameObject Inactive() => Game.NewObject("off", null, false);
 
     static Vector3 Vector(float x, float y, float z) => new Vector3(x, y, z);
 
@@ -49,7 +44,7 @@ public class PartsTests
         return audioEvent;
     }
 
-    static string ActiveFlags(GameObject[] objects) => string.Concat(objects.Select(item => item.activeSelf ? 1 : 0));
+    static string ActiveFlags(GameObject[] objects) => Game.Flags(objects.Select(item => item.activeSelf));
 
     [Fact]
     public void Audio()

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using RayTrace.GUI;
@@ -24,7 +23,6 @@ public class ProgressTests
     static void PassLevel() => NewComponent<RateUs>().PassLevel();
     static string LevelId(int box, int level) => Game.LevelAt(box, level).PathId;
     static StaticLevelData.SearchData SearchDataOf(int box, int level) => StaticLevelData.LevelData(LevelId(box, level));
-    static string Flags(IEnumerable<bool> flags) => string.Concat(flags.Select(flag => flag ? 1 : 0));
 
     [Fact]
     public void PassLevelMovesOnAndOpensNextBox()
@@ -39,7 +37,7 @@ public class ProgressTests
         PassLevel();
         Assert.Equal(new[] { "Box1", "Box2" }, BoxesUnlocked);
         Assert.True(Game.Gui.BoxUnlocked.gameObject.activeSelf);
-        Assert.Equal("010", Flags(Game.Gui.BoxUnlocked.Boxes.Select(box => box.activeSelf)));
+        Assert.Equal("010", Game.Flags(Game.Gui.BoxUnlocked.Boxes.Select(box => box.activeSelf)));
         Assert.Equal(1, opened);
         Assert.Equal(1, Analytics.Events.Single(sentEvent => sentEvent.Name == "BoxUnlocked").Data["number"]);
     }
@@ -124,15 +122,15 @@ public class ProgressTests
         var searchData = SearchDataOf(0, 1);
         var levels = Box(0).Levels;
         var boxes = StaticLevelData.Instance.LevelGroups;
-        Assert.Equal("001", Flags(levels.Select(level => searchData.Locked(level))));
-        Assert.Equal("110", Flags(levels.Select(searchData.Opened)));
-        Assert.Equal("100", Flags(levels.Select(searchData.Complete)));
-        Assert.Equal("100", Flags(levels.Select(level => searchData.Current(level))));
-        Assert.Equal("011", Flags(boxes.Select(box => searchData.Locked(box))));
-        Assert.Equal("100", Flags(boxes.Select(box => searchData.Current(box))));
+        Assert.Equal("001", Game.Flags(levels.Select(level => searchData.Locked(level))));
+        Assert.Equal("110", Game.Flags(levels.Select(searchData.Opened)));
+        Assert.Equal("100", Game.Flags(levels.Select(searchData.Complete)));
+        Assert.Equal("100", Game.Flags(levels.Select(level => searchData.Current(level))));
+        Assert.Equal("011", Game.Flags(boxes.Select(box => searchData.Locked(box))));
+        Assert.Equal("100", Game.Flags(boxes.Select(box => searchData.Current(box))));
         Assert.False(SearchDataOf(1, 0).Locked(Box(1)));
         PlayerState.Set(data => data.BoxesUnlocked.Add("Box2"));
-        Assert.Equal("001", Flags(boxes.Select(box => SearchDataOf(0, 1).Locked(box))));
+        Assert.Equal("001", Game.Flags(boxes.Select(box => SearchDataOf(0, 1).Locked(box))));
     }
 
     [Fact]
@@ -152,8 +150,8 @@ public class ProgressTests
         gui.SetMenuState(GuiManager.StateEnum.ChooseLevels);
         Assert.True(gui.LevelsMenu.gameObject.activeSelf);
         Assert.Equal("123123", string.Concat(Slots().Select(slot => slot.Texts[0].text)));
-        Assert.Equal("100000", Flags(Slots().Select(slot => slot.Texts[0].enabled)));
-        Assert.Equal("010000", Flags(Slots().Select(slot => slot.enabled)));
+        Assert.Equal("100000", Game.Flags(Slots().Select(slot => slot.Texts[0].enabled)));
+        Assert.Equal("010000", Game.Flags(Slots().Select(slot => slot.enabled)));
         Slots()[4].Load();
         Game.Frames();
         Assert.Same(Game.LevelAt(1, 1), Game.Core.LevelLoader.CurrentLevel);
@@ -162,7 +160,7 @@ public class ProgressTests
         Assert.False(gui.LevelsMenu.gameObject.activeSelf);
         Assert.Equal(2, gui.Mirrors.GetComponentsInChildren<EffectorCountView>(true).Length);
         gui.SetMenuState(GuiManager.StateEnum.ChooseLevels);
-        Assert.Equal("000010", Flags(Slots().Select(slot => slot.Texts[0].enabled)));
+        Assert.Equal("000010", Game.Flags(Slots().Select(slot => slot.Texts[0].enabled)));
     }
 
     [Fact]
@@ -186,7 +184,7 @@ public class ProgressTests
     {
         Game.Start();
         var gui = Game.Gui;
-        string Shown() => Flags(new[] { gui.LevelsMenu.gameObject, gui.LevelEndMenu, gui.GameMenu, gui.Mirrors }.Select(menu => menu.activeSelf));
+        string Shown() => Game.Flags(new[] { gui.LevelsMenu.gameObject, gui.LevelEndMenu, gui.GameMenu, gui.Mirrors }.Select(menu => menu.activeSelf));
         var expected = new[]
         {
             (GuiManager.StateEnum.GameActive, "0011"),

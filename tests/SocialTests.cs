@@ -30,16 +30,7 @@ public class SocialTests
     static QuitWindow[] QuitWindows() => SceneManager.GetActiveScene().GetRootGameObjects()
         .Select(root => root.GetComponent<QuitWindow>()).Where(window => window).ToArray();
 
-    static GameObject NewObject(string name, GameObject parent = null, bool active = true)
-    {
-        var gameObject = new GameObject(name);
-        if (parent)
-            gameObject.transform.SetParent(parent.transform, false);
-        gameObject.SetActive(active);
-        return gameObject;
-    }
-
-    static RateUs NewRateUs() => NewObject("RateUs").AddComponent<RateUs>();
+    static RateUs NewRateUs() => Game.NewObject("RateUs").AddComponent<RateUs>();
     static string[] LevelsDone() => Game.Core.PlayerState.Get(data => data.LevelsDone.ToArray());
     static string PrefsFile => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
@@ -57,10 +48,10 @@ public class SocialTests
 
     static SocialCallback NewSocialCallback()
     {
-        var root = NewObject("Social", null, false);
+        var root = Game.NewObject("Social", null, false);
         var social = root.AddComponent<SocialCallback>();
-        social.Achievements = NewObject("Achievements", root);
-        social.ConnectGoogleServices = NewObject("Connect", root);
+        social.Achievements = Game.NewObject("Achievements", root);
+        social.ConnectGoogleServices = Game.NewObject("Connect", root);
         root.SetActive(true);
         return social;
     }
@@ -180,9 +171,9 @@ public class SocialTests
         Game.Start();
         var olderCalls = 0;
         var newerCalls = 0;
-        var older = NewObject("A").AddComponent<AndroidBackButtonCallback>();
+        var older = Game.NewObject("A").AddComponent<AndroidBackButtonCallback>();
         older.OnBack.AddListener(() => olderCalls++);
-        var newer = NewObject("B").AddComponent<AndroidBackButtonCallback>();
+        var newer = Game.NewObject("B").AddComponent<AndroidBackButtonCallback>();
         newer.OnBack.AddListener(() => newerCalls++);
         PressBack();
         Assert.Equal(0, olderCalls);
@@ -219,7 +210,7 @@ public class SocialTests
     {
         Game.Start();
         var windows = new[] { "a", "b", "c", "d", "e" }
-            .Select(name => NewObject(name, null, false).AddComponent<WindowBase>()).ToArray();
+            .Select(name => Game.NewObject(name, null, false).AddComponent<WindowBase>()).ToArray();
         var closed = 0;
         windows[0].OnClose.AddListener(() => closed++);
         windows[0].Show();
@@ -250,9 +241,9 @@ public class SocialTests
     {
         Game.Start();
         GameCore.PlayerPrefsHelper.SoundOff = true;
-        var sound = NewObject("Sound", null, false);
+        var sound = Game.NewObject("Sound", null, false);
         var callback = sound.AddComponent<SoundCallback>();
-        callback.Toggle = NewObject("Toggle", sound).AddComponent<Toggle>();
+        callback.Toggle = Game.NewObject("Toggle", sound).AddComponent<Toggle>();
         callback.AudioListener = sound.AddComponent<AudioListener>();
         sound.SetActive(true);
         Assert.Equal(0f, AudioListener.volume);
