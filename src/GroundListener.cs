@@ -7,6 +7,7 @@ public class GroundListener : MonoBehaviour
     public Vector3Event OnPointerUp = new Vector3Event();
 
     private PointerToVector3 _t;
+    private Tap _tap;
 
 	/// <summary>
 	/// Each enable routes the level's tap through a PointerToVector3, so OnPointerUp receives the
@@ -20,7 +21,8 @@ public class GroundListener : MonoBehaviour
         _t = gameObject.GetOrAddComponent<PointerToVector3>();
         _t.OnInvoke.AddListener(OnPointerUp.Invoke);
 
-        gameInput.Tap.OnClick.AddListener(_t.Invoke);
+        _tap = gameInput.Tap;
+        _tap.OnClick.AddListener(_t.Invoke);
     }
 
     protected void OnDisable()
@@ -28,6 +30,7 @@ public class GroundListener : MonoBehaviour
         // RemoveAllListeners clears only listeners added from code. Inspector-assigned ones stay.
         _t.OnInvoke.RemoveAllListeners();
         OnPointerUp.RemoveAllListeners();
+        _tap.OnClick.RemoveListener(_t.Invoke);
 
         OnEnableChanged.Invoke(false);
     }

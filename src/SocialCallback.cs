@@ -12,6 +12,12 @@ public class SocialCallback : MonoBehaviour
         GameCore.Instance.SocialManager.OnLogin.AddListener(OnEnable);
     }
 
+    void OnDestroy()
+    {
+        // The manager outlives this scene, so its login no longer reaches destroyed panels.
+        GameCore.Instance.SocialManager.OnLogin.RemoveListener(OnEnable);
+    }
+
     public void UpdateSocial()
     {
         Achievements.SetActive(GameCore.Instance.SocialManager.Authenticated);

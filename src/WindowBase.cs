@@ -34,6 +34,10 @@ public class WindowBase : MonoBehaviour
 	public void Show(ShowOptions showOpts = ShowOptions.Stacked, Action onShow = null)
 	{
 		gameObject.SetActive(true);
+		// Listed once, so a window shown again is not among the others it hides or closes.
+		_allOpened.Remove(this);
+		// Unhooked from an earlier parent, so only the window it is stacked on now closes it.
+		if (_parent) _parent.OnClose.RemoveListener(Close);
 
 		var previous = Current;
 		Current = this;
@@ -50,11 +54,14 @@ public class WindowBase : MonoBehaviour
 				Current = this;
 				break;
 			case ShowOptions.CloseOthers:
-				// Closes only the first entry in _allOpened, not every open window.
-				var a = _allOpened.FirstOrDefault();
-				if (a)
+				// Closes every other open window, the newest first, so a window that hid others shows
+				// them again before they close.
+				foreach (var a in Enumerable.Reverse(_allOpened).ToList())
 				{
-					a.Close();
+					if (a && _allOpened.Contains(a))
+					{
+						a.Close();
+					}
 				}
 				break;
 			case ShowOptions.HideOthers:
@@ -66,13 +73,17 @@ public class WindowBase : MonoBehaviour
 					o.gameObject.SetActive(false);
 					_hiddenByMe.Add(o);
 				}
-				OnClose.AddListener(() =>
+				// Runs once: it removes itself, so shows do not pile up restore listeners.
+				UnityAction restore = null;
+				restore = () =>
 				{
 					foreach (var o in _hiddenByMe)
 					{
 						o.gameObject.SetActive(true);
 					}
-				});
+					OnClose.RemoveListener(restore);
+				};
+				OnClose.AddListener(restore);
 				break;
 			default:
 				throw new ArgumentOutOfRangeException("showOpts", showOpts, null);

@@ -120,7 +120,10 @@ public class BoardTests
         tap.OnPointerClick(PointerAt(2.5f, .5f));
         Assert.Equal(Tile.StateEnum.Free, TileAt(2, 0).State);
         ground.enabled = true;
+        var pointerUps = 0;
+        ground.OnPointerUp.AddListener(point => pointerUps++);
         tap.OnPointerClick(PointerAt(2.5f, .5f));
+        Assert.Equal(1, pointerUps);
         Assert.Equal(Tile.StateEnum.Busy, TileAt(2, 0).State);
         tap.OnPointerClick(PointerAt(3, 3));
         Assert.Equal(new[] { "0", "0" }, Game.Views.Select(CountText));

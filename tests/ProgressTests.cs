@@ -81,6 +81,7 @@ public class ProgressTests
         File.WriteAllText(PlayerState.Path, "{bad");
         Game.Start(restart: true);
         Assert.Empty(LevelsDone);
+        Assert.Equal(new[] { "Box1" }, BoxesUnlocked);
         Assert.Equal(1, Game.Sent("Exception"));
         Assert.True(Level.Instance);
     }

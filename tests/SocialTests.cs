@@ -84,6 +84,12 @@ public class SocialTests
         Assert.Equal(shown + 1, NativeClient.AchievementsUIShown);
         Assert.True(Game.Core.SocialManager.Authenticated);
         AssertPanels(social, true);
+        rateUs.Logout();
+        Reopen(social.gameObject);
+        UnityEngine.Object.Destroy(social.gameObject);
+        Game.Frames();
+        NewSocialCallback().ForceLogin();
+        AssertPanels(social, false);
     }
 
     [Fact]
@@ -145,9 +151,16 @@ public class SocialTests
         playerState.Set(data => data.TotalTimePlayed = TimeSpan.FromHours(2));
         rateUs.TrySaveToCloud();
         rateUs.ClearLocalState();
-        playerState.Set(data => data.TotalTimePlayed = TimeSpan.FromHours(1));
+        playerState.Set(data =>
+        {
+            data.TotalTimePlayed = TimeSpan.FromHours(1);
+            data.HintLevelId = "L";
+            data.PendingAchievements.Add("A");
+        });
         rateUs.LoadStateFromCloud();
         Assert.InRange(playerState.Get(data => data.TotalTimePlayed.TotalHours), 2, 2.01);
+        Assert.Equal("L", playerState.Get(data => data.HintLevelId));
+        Assert.Equal(new[] { "A" }, playerState.Get(data => data.PendingAchievements.ToArray()));
     }
 
     [Fact]
@@ -224,9 +237,20 @@ public class SocialTests
         Assert.False(windows[0].Active);
         Assert.False(windows[1].Active);
         windows[2].Show();
+        windows[1].Show();
+        windows[3].Show();
+        windows[3].Close();
+        windows[1].Show();
+        windows[2].Close();
+        Assert.True(windows[1].Active);
+        windows[1].Close();
+        windows[4].ShowHideOthers();
+        windows[4].Close();
+        Assert.False(windows[1].Active);
+        windows[2].Show();
+        windows[1].ShowHideOthers();
         windows[3].Show(WindowBase.ShowOptions.CloseOthers);
-        Assert.False(windows[2].Active);
-        Assert.True(windows[3].Active);
+        Assert.Equal("00010", Game.Flags(windows.Select(window => window.Active)));
         windows[4].ShowHideOthers();
         Assert.False(windows[3].Active);
         Assert.True(windows[4].Active);

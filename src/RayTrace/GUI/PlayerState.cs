@@ -186,7 +186,8 @@ namespace RayTrace.GUI
                 {
                     { "Deserialize PlayerState", e.Message }
                 });
-                // An unreadable file is replaced by empty progress, which loses the old data.
+                // An unreadable file is replaced by fresh progress with the first box open; the old
+                // data is lost.
                 return CreateNewFile();
             }
         }
@@ -226,6 +227,11 @@ namespace RayTrace.GUI
             // doesn't double it.
             merged.TotalTimePlayed = state0.TotalTimePlayed.TotalSeconds > state1.TotalTimePlayed.TotalSeconds ? state0.TotalTimePlayed : state1.TotalTimePlayed;
             merged.BoughtNoAds = state0.BoughtNoAds || state1.BoughtNoAds;
+            merged.PendingAchievements = state0.PendingAchievements.Union(state1.PendingAchievements).ToList();
+            // The later hint use is kept with its level, so its cooldown carries over.
+            Data hint = state0.HintTimeStamp >= state1.HintTimeStamp ? state0 : state1;
+            merged.HintLevelId = hint.HintLevelId;
+            merged.HintTimeStamp = hint.HintTimeStamp;
 
             return merged;
         }
@@ -235,6 +241,7 @@ namespace RayTrace.GUI
             using (StreamWriter w = File.CreateText(Path))
             {
                 var ps = new Data();
+                ps.BoxesUnlocked.Add(ResourceManager.StaticLevelData.LevelGroups.First().FolderNameId);
                 w.Write(JsonUtility.ToJson(ps));
                 return ps;
             }
