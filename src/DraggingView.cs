@@ -39,7 +39,7 @@ public class DraggingView : MonoBehaviour
 	private bool _invalidRaycast;
 
 	private bool _validCache = true;
-	private bool _validCache2 = true;
+	private bool _tilePosValidCache = true;
 	
 	protected void OnEnable()
 	{
@@ -167,14 +167,14 @@ public class DraggingView : MonoBehaviour
 
 	    if (!GameInputModifier.Remove)
 	    {
-            if (_validCache2 != tilePosValid)
+            if (_tilePosValidCache != tilePosValid)
 	        {
                 StopAllCoroutines();
 		        _inputDisabled = false;
                 if(!tilePosValid)
 		            StartCoroutine(ReturnToNearest());
             }
-	        _validCache2 = tilePosValid;
+	        _tilePosValidCache = tilePosValid;
 	        if(!tilePosValid)
 	            return;
 	    }

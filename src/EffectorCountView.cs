@@ -38,13 +38,13 @@ public class EffectorCountView : MonoBehaviour
         // always chosen.
         if (!root.AnyTogglesOn()) Toggle.isOn = true;
 
-        int mirroType = (int) Data.Type;
+        int mirrorType = (int) Data.Type;
 
         // Keeps only the glow whose index matches the mirror type, and only when glow is
         // requested; every other glow object is destroyed.
         for (var i = 0; i < GlowEffects.Length; i++)
         {
-            if ( !glow || i != mirroType)
+            if ( !glow || i != mirrorType)
                 GameObject.Destroy(GlowEffects[i]);
         }
         

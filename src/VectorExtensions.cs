@@ -57,7 +57,7 @@ public static class VectorExtensions
     }
 
     //http://mathworld.wolfram.com/Line-LineIntersection.html
-    public static bool LineLineIntersection2(out Vector3 intersection, Vector3 o1, Vector3 r1, Vector3 o2, Vector3 r2)
+    public static bool LineLineIntersection(out Vector3 intersection, Vector3 o1, Vector3 r1, Vector3 o2, Vector3 r2)
     {
         o1 = o1.ForcePlaneXZ();
         o2 = o2.ForcePlaneXZ();

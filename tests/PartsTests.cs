@@ -125,11 +125,11 @@ public class PartsTests
         AssertNear(Vector(1, 0, 3.25f), hit);
         Assert.False(VectorExtensions.FrontHit(out hit, Vector(0, 0, 2), Vector(0, 0, 2.5f), Vector3.zero, Vector(0, 0, 4)));
         Assert.False(VectorExtensions.FrontHit(out hit, Vector(0, 0, 2), Vector(1, 0, 2), Vector3.zero, Vector(0, 0, 2)));
-        Assert.True(VectorExtensions.LineLineIntersection2(out hit, Vector(0, 5, 0), Vector(2, 0, 0), Vector(1, 0, -1), Vector(1, 0, 1)));
+        Assert.True(VectorExtensions.LineLineIntersection(out hit, Vector(0, 5, 0), Vector(2, 0, 0), Vector(1, 0, -1), Vector(1, 0, 1)));
         AssertNear(Vector(1, 0, 0), hit);
-        Assert.False(VectorExtensions.LineLineIntersection2(out hit, Vector3.zero, Vector(2, 0, 0), Vector(0, 0, 1), Vector(2, 0, 1)));
-        Assert.False(VectorExtensions.LineLineIntersection2(out hit, Vector3.zero, Vector(2, 0, 0), Vector(2, 0, -1), Vector(2, 0, 1)));
-        Assert.False(VectorExtensions.LineLineIntersection2(out hit, Vector3.zero, Vector(2, 0, 0), Vector(1, 0, 0), Vector(1, 0, 2)));
+        Assert.False(VectorExtensions.LineLineIntersection(out hit, Vector3.zero, Vector(2, 0, 0), Vector(0, 0, 1), Vector(2, 0, 1)));
+        Assert.False(VectorExtensions.LineLineIntersection(out hit, Vector3.zero, Vector(2, 0, 0), Vector(2, 0, -1), Vector(2, 0, 1)));
+        Assert.False(VectorExtensions.LineLineIntersection(out hit, Vector3.zero, Vector(2, 0, 0), Vector(1, 0, 0), Vector(1, 0, 2)));
         AssertNear(Vector(-1.4142f, 0, -1.4142f), VectorExtensions.BisectorDir(Vector(2, 3, 0), Vector3.zero, Vector(0, 1, 1)));
         AssertNear(Vector(0, 5, -1), Vector(1, 5, 0).Perp2D());
         Assert.True(.5f.InsideInterval());
