@@ -98,8 +98,7 @@ public class DraggingView : MonoBehaviour
 
     public void UpdatePos(Vector3 pos)
     {
-        var transform1 = transform;
-        transform1.position = pos;
+        transform.position = pos;
     }
 
     private void UpdateCross(Vector3 v)
@@ -112,8 +111,7 @@ public class DraggingView : MonoBehaviour
 
     private void LateUpdate()
     {
-        var u3DObject = CrossFx.gameObject;
-        u3DObject.SetActive(!_invalidRaycast);
+        CrossFx.gameObject.SetActive(!_invalidRaycast);
         if (_invalidRaycast)
         {
             transform.position = Grid.DefaultPos;

@@ -43,7 +43,7 @@ public class RayDestroyFx : MonoBehaviour
                 {
                     return false;
                 }
-                if ((RealDir).sqrMagnitude < MinLength)
+                if (RealDir.sqrMagnitude < MinLength)
                 {
                     return false;
                 }

@@ -101,8 +101,7 @@ public static class VectorExtensions
         var bisectorDir = q * ab;
         // The rotated vector lies between ab and cb. Its negation points away from the angle and
         // keeps the length of ab, not unit length.
-        var ray = -bisectorDir;
-        return ray;
+        return -bisectorDir;
     }
 
     public static Vector3 ForcePlaneXZ(this Vector3 v)

@@ -88,8 +88,7 @@ namespace RayTrace.GUI
 
 			public int BoxNumber(LevelGroup box)
 			{
-				var lvlIndex = StaticLevelData.Instance.LevelGroups.IndexOf(box);
-				return lvlIndex;
+				return StaticLevelData.Instance.LevelGroups.IndexOf(box);
 			}
 
 			/// <summary>
